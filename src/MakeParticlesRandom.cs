@@ -100,6 +100,7 @@ public class MakeParticlesRandom : MonoBehaviour {
 
     public void emitLoop()
     {
+        isEmittingEnabled = true;
         StartCoroutine(randomlyRestartEffect());
     }
 }

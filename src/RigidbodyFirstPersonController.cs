@@ -474,10 +474,10 @@ public class RigidbodyFirstPersonController : MonoBehaviour
 		if((ungroundedPos-transform.position.y) > 4)
 		{
 			transform.SendMessage("fcHurtType",4,SendMessageOptions.DontRequireReceiver);
-			transform.SendMessage("playerDamage",999,SendMessageOptions.DontRequireReceiver);
+			transform.SendMessage("playerDamage",999f,SendMessageOptions.DontRequireReceiver);
 		} else if((ungroundedPos-transform.position.y) > 2) {
 			transform.SendMessage("fcHurtType",4,SendMessageOptions.DontRequireReceiver);
-			transform.SendMessage("fcStartPlayerDamageOnce",20,SendMessageOptions.DontRequireReceiver);
+			transform.SendMessage("fcStartPlayerDamageOnce",20f,SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	

@@ -870,7 +870,7 @@ public class computerCodeEnter : MonoBehaviour {
 			
 			// This cancels only a pending Invoke. A cycle already running finishes its open and
 			// close, then stops because doorState is no longer 5.
-			CancelInvoke("fcCrazyDoorsMoving");
+			CancelInvoke("fcCallCrazyDoorsMoving");
 			
 		}
 	}

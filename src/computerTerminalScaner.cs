@@ -208,6 +208,7 @@ public class computerTerminalScaner : MonoBehaviour
         systemErrorInfo.text = ltLoad.ltl.fcGT("ui_scan_runing");
 
         yield return new WaitForSeconds(1f);
+        StartCoroutine(fcScanEnd());
 
     }
 

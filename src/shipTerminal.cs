@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 
 /// <summary>
-/// Ship terminal variant. It starts on page 0 instead of offline and starts no clock of its own.
+/// Ship terminal variant. It starts on page 0 instead of offline.
 /// </summary>
 public class shipTerminal : MonoBehaviour {
 	//SCRIPT for ship terminal displays
@@ -44,6 +44,7 @@ public class shipTerminal : MonoBehaviour {
 		
 		//load texts
 		fcLoadTexts();
+		InvokeRepeating("fcGetSystemTime",0f,1f);
 
 		// Must follow fcLoadTexts, because initialization blanks the "ui_sys_off" text loaded
 		// there.

@@ -1,0 +1,4 @@
+public enum GroundType {
+	Deffault,
+	Metal
+}

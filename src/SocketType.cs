@@ -1,0 +1,4 @@
+public enum SocketType {
+	In,
+	Out
+}

@@ -1,0 +1,90 @@
+// Stand-in for the Unity engine (UnityEngine...): written from this game's calls; renders nothing, plays no sound.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    // A clip without samples: a name and a length. Unity's length is read-only; the setter is for the host.
+    public class AudioClip : Object {
+        float _length;
+        public float length {
+            get { return _length; }
+            set { _length = value; }
+        }
+    }
+
+    // Plays nothing: it keeps its settings and its play state. Playing advances `time` each frame
+    // (Engine.FrameStep) by the unscaled frame time * pitch, as audio ignores Time.timeScale; a clip
+    // that does not loop ends at its length.
+    public class AudioSource : Behaviour {
+        bool playing;
+
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool mute;
+        public bool loop;
+        public float pitch = 1f;
+        public float time;
+
+        static AudioSource() {
+            Engine.FrameStep += Step;
+        }
+
+        public bool isPlaying { get { return playing; } }
+
+        public void Play() {
+            time = 0f;
+            playing = clip != null && isActiveAndEnabled;
+        }
+
+        public void Stop() {
+            playing = false;
+            time = 0f;
+        }
+
+        static void Step() {
+            float dt = Time.unscaledDeltaTime;
+            foreach (AudioSource a in Engine.All<AudioSource>()) {
+                if (!a.playing || !a.enabled) continue;
+                if (a.clip == null) { a.playing = false; a.time = 0f; continue; }
+                a.time += dt * Math.Abs(a.pitch);
+                float len = a.clip.length;
+                if (a.time < len) continue;
+                if (a.loop && len > 0f) {
+                    a.time %= len;
+                } else {
+                    a.playing = false;
+                    a.time = 0f;
+                }
+            }
+        }
+    }
+
+    namespace Audio {
+        public class AudioMixerSnapshot : Object {
+            // Unity sets this from the mixer asset; the setter is for the host.
+            public AudioMixer audioMixer { get; set; }
+
+            // Records this snapshot as its mixer's current one (the blend itself is not modelled).
+            public void TransitionTo(float timeToReach) {
+                if (audioMixer != null) audioMixer.lastSnapshot = this;
+            }
+        }
+
+        // Keeps the exposed parameters that are set on it.
+        public class AudioMixer : Object {
+            readonly Dictionary<string, float> values = new Dictionary<string, float>();
+
+            // The snapshot last transitioned to (for the host; Unity does not expose it).
+            public AudioMixerSnapshot lastSnapshot { get; internal set; }
+
+            public bool SetFloat(string name, float value) {
+                values[name] = value;
+                return true;
+            }
+
+            public bool GetFloat(string name, out float value) {
+                return values.TryGetValue(name, out value);
+            }
+        }
+    }
+}
