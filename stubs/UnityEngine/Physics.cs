@@ -12,7 +12,14 @@ namespace UnityEngine {
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get { return hitCollider; } }
-        public Transform transform { get { return hitCollider == null ? null : hitCollider.transform; } }
+        // Like Unity: the hit rigidbody's transform, else the collider's.
+        public Transform transform {
+            get {
+                if (hitCollider == null) return null;
+                Rigidbody rb = hitCollider.attachedRigidbody;
+                return rb != null ? rb.transform : hitCollider.transform;
+            }
+        }
         public Rigidbody rigidbody { get { return hitCollider == null ? null : hitCollider.attachedRigidbody; } }
     }
 
