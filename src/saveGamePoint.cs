@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// A save point. The player walking in saves once: every script under the root stores its state
@@ -8,7 +9,12 @@ public class saveGamePoint : MonoBehaviour {
 	public int pointIndex;
 	public int gameSaved = 0;
 
-	void Start () {
+	/// <summary>
+	/// Loads a frame late, once every script's Start has set up its start state (texts, health
+	/// ceiling), so that Start does not overwrite what was loaded.
+	/// </summary>
+	IEnumerator Start () {
+		yield return null;
 		if (PlayerPrefs.GetInt("continuePlayData", 0) == 1
 			&& PlayerPrefs.GetInt("loadSavedGameLevelIndexData", 0) == Application.loadedLevel
 			&& PlayerPrefs.GetInt("loadSavedGamePointData", 0) == pointIndex) {

@@ -80,7 +80,7 @@ namespace UnityEngine {
 			StepRoutines(c => c.waitFor == null || (c.waitFor is WaitForSeconds && Time.time + 1e-5f >= c.resumeAt) || (c.waitFor is Coroutine other && other.done));
 			Guard(FrameStep);
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate", null);
-			StepRoutines(c => c.waitFor is WaitForEndOfFrame);
+			StepRoutines(c => c.waitFor is WaitForEndOfFrame, true);   // also those that began waiting this frame
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray()) {
 				if (Time.time + 1e-5f < d.Value) continue;
 				destroyQueue.Remove(d);
@@ -244,9 +244,9 @@ namespace UnityEngine {
 			co.waitFor = y is YieldInstruction ? y : null;
 			if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
 		}
-		static void StepRoutines(Predicate<Coroutine> ready) {
+		static void StepRoutines(Predicate<Coroutine> ready, bool sameFrame = false) {
 			foreach (Coroutine co in routines.ToArray())
-				if (!co.done && co.lastFrame != Time.frameCount && ready(co)) Advance(co);
+				if (!co.done && (sameFrame || co.lastFrame != Time.frameCount) && ready(co)) Advance(co);
 		}
 
 		// ---- Instantiate ----

@@ -122,13 +122,19 @@ namespace UnityEngine {
     }
 
     public static class Application {
-        static Application() { Engine.Resetting += () => { lastLoadRequest = null; }; }
+        /// Engine.Reset brings back the defaults of what the host may set.
+        static Application() {
+            Engine.Resetting += () => { lastLoadRequest = null; platform = HostPlatform(); loadedLevel = 0; loadedLevelName = ""; };
+        }
+
+        static RuntimePlatform HostPlatform() {
+            return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
+                : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer
+                : RuntimePlatform.LinuxPlayer;
+        }
 
         /// Defaults to the player of the operating system this runs on; the host may set it.
-        public static RuntimePlatform platform { get; set; } =
-            OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
-            : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer
-            : RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform { get; set; } = HostPlatform();
 
         /// The scene the game believes it is in; set by the host.
         public static int loadedLevel { get; set; }
@@ -148,7 +154,9 @@ namespace UnityEngine {
     }
 
     public static class Screen {
-        static Screen() { Engine.Resetting += () => { sleepTimeout = SleepTimeout.SystemSetting; }; }
+        static Screen() {
+            Engine.Resetting += () => { sleepTimeout = SleepTimeout.SystemSetting; width = 1920; height = 1080; dpi = 96f; };
+        }
 
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
