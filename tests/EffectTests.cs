@@ -18,6 +18,11 @@ public class EffectTests : EngineTest {
 
 	public EffectTests() { CameraShake.setCameraShakeImpulseValue(0); }
 
+	static void NoErrors() {
+		Assert.Empty(Engine.errors);
+		Assert.DoesNotContain(Debug.logged, l => l.StartsWith("Error"));
+	}
+
 	static GameObject Go(string name, Vector3 pos, Transform parent = null) {
 		var go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent, false);
@@ -118,7 +123,7 @@ public class EffectTests : EngineTest {
 		Assert.Equal(damage, player.damage);
 		Assert.False(On(laser.laserStartEffect) || On(laser.laserEndEffectWeld) || Playing(laser.laserSound));
 		Assert.Equal(0, MeshVertices(laser.c_line));
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	/// Mirror 1 turns the beam to +x, mirror 2 to -z onto the wall; the bounce limit ends it on mirror 2
@@ -141,7 +146,7 @@ public class EffectTests : EngineTest {
 		foreach (var kv in hit) Assert.Equal(kv.Key == damaged, kv.Value.log.Contains("on"));
 		Assert.Equal(energy, On(laser.laserEndEffectEnergy));
 		Assert.Equal(!energy, On(laser.laserEndEffectWeld));
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	class CutScene {
@@ -216,7 +221,7 @@ public class EffectTests : EngineTest {
 		Assert.Equal(0, s.cutRenderer.material.GetColor("_TintColor").a);
 		Assert.False(s.cutRenderer.enabled);
 		Assert.Equal(new[] { "exec" }, s.done.log);
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	[Fact]
@@ -234,7 +239,7 @@ public class EffectTests : EngineTest {
 		Engine.RunSeconds(0.8f);
 		Assert.InRange(MeshVertices(s.cut.line2D), 4, 20);
 		Assert.False(s.cut.line2D.isCircle);
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	static Transform Bolt(string name) {
@@ -298,7 +303,7 @@ public class EffectTests : EngineTest {
 
 		Engine.RunSeconds(0.5f);
 		Assert.Empty(spawn.GetComponentsInChildren<LightningSv2>());	// the bolts are over
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	[Fact]
@@ -330,7 +335,7 @@ public class EffectTests : EngineTest {
 		fx.stopLoopEmit();
 		Engine.RunSeconds(2);
 		Assert.False(ps.isPlaying || audio.isPlaying);
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	[Fact]
@@ -360,7 +365,7 @@ public class EffectTests : EngineTest {
 		Engine.RunSeconds(1);
 		Assert.False(On(b));
 		Assert.Equal(1, seq.isCanceled);
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	[Fact]
@@ -392,7 +397,7 @@ public class EffectTests : EngineTest {
 		Engine.RunSeconds(0.6f);
 		Assert.False(sphere.GetComponent<SphereCollider>().enabled);
 		Assert.True(sphere.transform.position.y >= 50);
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	[Fact]
@@ -412,7 +417,7 @@ public class EffectTests : EngineTest {
 		Assert.True(Quaternion.Angle(Quaternion.identity, camera.transform.rotation) > 0.01f);
 		Engine.RunSeconds(0.7f);	// after the duration the impulse (1) fades by 2 a second
 		Assert.True(Quaternion.Angle(Quaternion.identity, camera.transform.rotation) < 0.001f);
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 
 	[Fact]
@@ -438,6 +443,6 @@ public class EffectTests : EngineTest {
 		Assert.True(hyper.rendererStarsStatic.material.GetColor("_TintColor").a < 0.1f);
 		Assert.False(hyper.renderer.gameObject.activeSelf || hyper.rendererStarsStatic.gameObject.activeSelf);
 		Assert.Equal(new[] { "exec" }, entered.log);
-		Assert.Empty(Engine.errors);
+		NoErrors();
 	}
 }
