@@ -303,7 +303,7 @@ namespace UnityEngine {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (f.DeclaringType.Assembly == typeof(Engine).Assembly && !engineType) continue;
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (!engineType && (f.IsNotSerialized || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType))) continue;
+					if (!engineType && (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType))) continue;
 					f.SetValue(target, CopyValue(f.GetValue(source), map));
 				}
 		}
@@ -321,7 +321,7 @@ namespace UnityEngine {
 				return copy;
 			}
 			Type type = v.GetType();
-			if (type.IsClass && !(v is string) && type.IsSerializable && !(v is Delegate)) {
+			if (type.IsClass && !(v is string) && type.IsDefined(typeof(SerializableAttribute), false) && !(v is Delegate)) {
 				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					f.SetValue(copy, CopyValue(f.GetValue(v), map));
