@@ -1,44 +1,21 @@
-using System;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 /// Fades, the intro, graphics quality, rotating signs, the cryo chamber cutscenes and splines (J45-J51).
 public class CutsceneTests : EngineTest {
-	public class Notified : MonoBehaviour {
-		public int count;
-		void fcExucuteFunctions() { count++; }
-	}
-
 	public class Effect : MonoBehaviour {
-	}
-
-	static Transform Node(string name, Transform parent) {
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go.transform;
-	}
-
-	static T Child<T>(string name, Transform parent) where T : Component {
-		return Node(name, parent).gameObject.AddComponent<T>();
 	}
 
 	static void Near(Vector3 expected, Vector3 actual) {
 		Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 	}
 
-	static void NoErrors() {
-		Assert.Empty(Engine.errors);
-		Assert.DoesNotContain(Debug.logged, l => l.StartsWith("Error"));
-	}
-
 	// ---- J45, J46: fades ----
 
 	CanvasGroup group;
 	Image image;
-	Notified end;
+	Receiver end;
 
 	CanvasGroupAlpha CanvasFade() {
 		var fade = Add<CanvasGroupAlpha>("Fade");
@@ -48,7 +25,7 @@ public class CutsceneTests : EngineTest {
 		image.color = new Color(1f, 0f, 0f, 0.8f);
 		fade.cGroups = new[] { group };
 		fade.images = new[] { image };
-		end = Child<Notified>("End", fade.transform);
+		end = Child<Receiver>("End", fade.transform);
 		fade.onFadeOutEnd = end.transform;
 		Activate(fade);
 		return fade;
@@ -108,7 +85,7 @@ public class CutsceneTests : EngineTest {
 		text.color = new Color(1f, 1f, 0f, 1f);
 		var logo = Child<Image>("Logo", intro.transform);
 		var fade = Add<IntroFadeout>("Fadeout");
-		end = Add<Notified>("End");
+		end = Add<Receiver>("End");
 		fade.intro = intro;
 		fade.introText = new[] { text };
 		fade.introImages = new[] { logo };
@@ -159,11 +136,11 @@ public class CutsceneTests : EngineTest {
 		quality.myStandardShader = Shader.Find("Standard");
 		quality.myStandardShaderSpecular = Shader.Find("Standard (Specular setup)");
 		quality.ambientColor = new Color(0.2f, 0.3f, 0.4f, 1f);
-		quality.lightingParent = Node("Lights", level).gameObject;
+		quality.lightingParent = Child("Lights", level).gameObject;
 		lamp = Child<Light>("Lamp", quality.lightingParent.transform);
 		storedLamp = Child<Light>("Stored", quality.lightingParent.transform);
 		storedLamp.gameObject.SetActive(false);
-		Transform models = Node("Models", level);
+		Transform models = Child("Models", level);
 		quality.meshRenderersParent = models.gameObject;
 		color = Model<vertextLightingModelsColor, MeshRenderer>(models);
 		colorSkinned = Model<vertextLightingModelsColor, SkinnedMeshRenderer>(models);
@@ -294,26 +271,14 @@ public class CutsceneTests : EngineTest {
 
 	/// The level: the HUD with every field wired as in the scene, the player with its camera and hand inventory.
 	void Player() {
-		level = Node("Level", null);
+		level = Child("Level");
 		level.gameObject.SetActive(false);
-		Child<EventSystem>("EventSystem", level);
-		hud = Child<mainUIcontroll>("HUD", level);
-		hud.tag = "mainControll";
-		foreach (FieldInfo f in typeof(mainUIcontroll).GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-			if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.Name == "player") continue;
-			Transform t = Node(f.Name, hud.transform);
-			f.SetValue(hud, f.FieldType == typeof(GameObject) ? t.gameObject
-				: typeof(Component).IsAssignableFrom(f.FieldType) ? t.gameObject.AddComponent(f.FieldType) : Activator.CreateInstance(f.FieldType));
-		}
-		foreach (GameObject b in new[] { hud.buttonContinue, hud.buttonMainMenu }) {
-			b.AddComponent<Image>();
-			b.AddComponent<UIButton>().button = b.AddComponent<Button>();
-		}
+		hud = Hud(level);
 		body = Child<RigidbodyFirstPersonController>("Player", level);
 		body.tag = "Player";
 		body.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 		body.gameObject.AddComponent<CapsuleCollider>();
-		holder = body.cameraParent = Node("CameraParent", body.transform);
+		holder = body.cameraParent = Child("CameraParent", body.transform);
 		bob = Child<HeadBob>("MainCamera", holder);
 		bob.controller = body;
 		cam = bob.transform;
@@ -348,10 +313,10 @@ public class CutsceneTests : EngineTest {
 		chamber.playerParentCamera = holder;
 		chamber.playerCamera = cam;
 		chamber.playerInventory = inventory.transform;
-		chamber.moveToStartAnimation = Node("Head", chamber.transform);
-		chamber.startAnimationPoint = Node("Pillow", chamber.transform);
+		chamber.moveToStartAnimation = Child("Head", chamber.transform);
+		chamber.startAnimationPoint = Child("Pillow", chamber.transform);
 		chamber.startAnimationPoint.rotation = Quaternion.Euler(0f, 90f, 0f);
-		end = Child<Notified>("End", level);
+		end = Child<Receiver>("End", level);
 		chamber.onBlackInEnd = end.transform;
 		level.gameObject.SetActive(true);
 		Engine.RunSeconds(3.5f);
@@ -400,7 +365,7 @@ public class CutsceneTests : EngineTest {
 		chamber.playerWakeAudioSource = Sound("Wake", chamber.transform);
 		chamber.playerParentCamera = holder;
 		chamber.playerCamera = cam;
-		chamber.cutsceneParent = Node("CutsceneCamera", chamber.transform);
+		chamber.cutsceneParent = Child("CutsceneCamera", chamber.transform);
 		chamber.cutsceneParent.position = new Vector3(0f, 2f, 3f);
 		level.gameObject.SetActive(true);
 		Engine.RunFrames(2);

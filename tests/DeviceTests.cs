@@ -1,26 +1,9 @@
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 /// Mini-games and devices (J29-J36): pong, basketball hoop, patch cable rack, generator, elevator, kick, torque, object switch.
 public class DeviceTests : EngineTest {
-	/// Stands for whatever a scene wires to a device's event Transform: counts "fcExucuteFunctions".
-	public class Notified : MonoBehaviour {
-		public int count;
-		void fcExucuteFunctions() { count++; }
-	}
-
-	static Notified Receiver() { var n = Add<Notified>("receiver"); Activate(n); return n; }
-
-	static T Make<T>(string name, Vector3 position, Transform parent = null) where T : Component {
-		var go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent, false);
-		go.transform.localPosition = position;
-		return typeof(T) == typeof(Transform) ? go.GetComponent<T>() : go.AddComponent<T>();
-	}
-
 	static BoxCollider Box(GameObject go, Vector3 size, int layer = 8) {
 		go.layer = layer;
 		BoxCollider box = go.AddComponent<BoxCollider>();
@@ -53,10 +36,10 @@ public class DeviceTests : EngineTest {
 	static PongManager Pong(params int[] cubeScores) {
 		Transform board = new GameObject("board").transform;
 		board.rotation = Quaternion.Euler(0f, 90f, 0f);
-		Box(Make<Transform>("top", new Vector3(0f, 5f, 0f)).gameObject, new Vector3(8f, 0.2f, 1f));
-		Box(Make<Transform>("left", new Vector3(-3.5f, 2f, 0f)).gameObject, new Vector3(0.2f, 7f, 1f));
-		Box(Make<Transform>("right", new Vector3(3.5f, 2f, 0f)).gameObject, new Vector3(0.2f, 7f, 1f));
-		Box(Make<Transform>("PongGameOver", new Vector3(0f, -1f, 0f)).gameObject, new Vector3(8f, 0.2f, 1f));
+		Box(Child("top", null, new Vector3(0f, 5f, 0f)).gameObject, new Vector3(8f, 0.2f, 1f));
+		Box(Child("left", null, new Vector3(-3.5f, 2f, 0f)).gameObject, new Vector3(0.2f, 7f, 1f));
+		Box(Child("right", null, new Vector3(3.5f, 2f, 0f)).gameObject, new Vector3(0.2f, 7f, 1f));
+		Box(Child("PongGameOver", null, new Vector3(0f, -1f, 0f)).gameObject, new Vector3(8f, 0.2f, 1f));
 		var ball = Add<PongBallController>("ball", board);
 		ball.transform.localPosition = new Vector3(0f, 0.5f, 0f);
 		ball.ballSpeed = 10f;
@@ -87,12 +70,12 @@ public class DeviceTests : EngineTest {
 		panel.colliderPanel = Box(panel.gameObject, new Vector3(8f, 7f, 0.1f), 0);
 		panel.panelCanvas = panel.gameObject.AddComponent<GraphicRaycaster>();
 		panel.isActive = true;
-		Camera camera = Make<Camera>("camera", new Vector3(0f, 1f, -5f));
+		Camera camera = Child<Camera>("camera", null, new Vector3(0f, 1f, -5f));
 		camera.tag = "MainCamera";
 		var pm = Add<PongManager>("pong");
-		pm.scoreText = Make<Text>("score", Vector3.zero);
-		pm.scoreListText = Make<Text>("scoreList", Vector3.zero);
-		pm.playGameText = Make<Text>("play", Vector3.zero);
+		pm.scoreText = Child<Text>("score");
+		pm.scoreListText = Child<Text>("scoreList");
+		pm.playGameText = Child<Text>("play");
 		pm.playerScore = new GameObject("playerScore");
 		pm.playerScoreList = new GameObject("playerScoreList");
 		pm.starGameButton = new GameObject("startButton");
@@ -185,7 +168,7 @@ public class DeviceTests : EngineTest {
 	// ---- basketball hoop ----
 	static BasketballHoop Hoop() {
 		var hoop = Add<BasketballHoop>("hoop");
-		hoop.textScore = Make<Text>("score", Vector3.zero);
+		hoop.textScore = Child<Text>("score");
 		Activate(hoop);
 		Engine.RunFrames(1);
 		return hoop;
@@ -220,39 +203,22 @@ public class DeviceTests : EngineTest {
 	}
 
 	// ---- patch cable rack ----
-	/// The HUD as a scene holds it: every object, component and mixer field filled.
-	static mainUIcontroll Hud() {
-		new GameObject("EventSystem").AddComponent<EventSystem>();
-		var hud = Add<mainUIcontroll>("HUD");
-		hud.tag = "mainControll";
-		foreach (FieldInfo f in typeof(mainUIcontroll).GetFields()) {
-			if (f.IsStatic || f.FieldType.IsArray) continue;
-			if (f.FieldType == typeof(GameObject)) f.SetValue(hud, new GameObject(f.Name));
-			else if (f.FieldType == typeof(Transform)) f.SetValue(hud, new GameObject(f.Name).transform);
-			else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(hud, new GameObject(f.Name).AddComponent(f.FieldType));
-			else if (typeof(Object).IsAssignableFrom(f.FieldType)) f.SetValue(hud, System.Activator.CreateInstance(f.FieldType));
-		}
-		Activate(hud);
-		return hud;
-	}
-
 	/// A pickable object at x with its pick trigger; the patch cable also has its cable parts.
 	static objectToPick Item(string id, float x) {
 		var item = Add<objectToPick>(id);
 		item.transform.position = new Vector3(x, 0f, 0f);
 		item.idObjectName = id;
-		var trigger = Make<pickObjectTrigger>("pickTrigger", Vector3.zero, item.transform);
+		var trigger = Child<pickObjectTrigger>("pickTrigger", item.transform);
 		trigger.gameObject.AddComponent<SphereCollider>().isTrigger = true;
 		if (id == "object_patch_cable") {
 			var cable = item.gameObject.AddComponent<PatchCableScript>();
 			cable.cableItem = item.transform;
-			cable.itemRoot = new GameObject("model");
-			cable.itemRoot.transform.SetParent(item.transform, false);
-			cable.cableMeshFilter = Make<MeshFilter>("cableRoot", Vector3.zero, item.transform);
+			cable.itemRoot = Child("model", item.transform).gameObject;
+			cable.cableMeshFilter = Child<MeshFilter>("cableRoot", item.transform);
 			cable.cableRoot = cable.cableMeshFilter.transform;
 			cable.cableRoot.gameObject.SetActive(false);
-			cable.pointA = Make<Transform>("pointA", Vector3.zero, cable.cableRoot);
-			cable.pointB = Make<Transform>("pointB", Vector3.zero, cable.cableRoot);
+			cable.pointA = Child("pointA", cable.cableRoot);
+			cable.pointB = Child("pointB", cable.cableRoot);
 			cable.minCableLength = 2f;
 		}
 		Activate(item);
@@ -271,9 +237,9 @@ public class DeviceTests : EngineTest {
 
 	/// A rack with an In socket at x -0.25 and an Out socket at 0.25, both notifying the same receivers;
 	/// the player (a capsule body tagged Player) with the hand inventory, and the HUD.
-	static RackScript Rack(Notified enter, Notified exit) {
+	static RackScript Rack(Receiver enter, Receiver exit) {
 		Hud();
-		var body = Make<Rigidbody>("player", new Vector3(0f, 0f, 20f));
+		var body = Child<Rigidbody>("player", null, new Vector3(0f, 0f, 20f));
 		body.isKinematic = true;
 		body.tag = "Player";
 		body.gameObject.AddComponent<CapsuleCollider>();
@@ -307,7 +273,7 @@ public class DeviceTests : EngineTest {
 
 	[Fact]
 	public void J31_Rack_HeldCablePlugsIntoBothSockets_LightsAndNotifies_AndReturnsToTheHand() {
-		Notified enter = Receiver(), exit = Receiver();
+		Receiver enter = Rec(), exit = Rec();
 		RackScript rack = Rack(enter, exit);
 		objectToPick item = Item("object_patch_cable", 5f);
 		PatchCableScript cable = item.GetComponent<PatchCableScript>();
@@ -353,7 +319,7 @@ public class DeviceTests : EngineTest {
 
 	[Fact]
 	public void Rack_RefusesAnEmptyHandAndAnObjectThatIsNotThePatchCable() {
-		Notified enter = Receiver(), exit = Receiver();
+		Receiver enter = Rec(), exit = Rec();
 		RackScript rack = Rack(enter, exit);
 		rack.sockets[0].plugUnplug();
 		Assert.False(rack.sockets[0].isUsed);
@@ -369,7 +335,7 @@ public class DeviceTests : EngineTest {
 	}
 
 	// ---- generator ----
-	static GeneratorSmall Generator(Notified on, Notified off) {
+	static GeneratorSmall Generator(Receiver on, Receiver off) {
 		var g = Add<GeneratorSmall>("generator");
 		g.OnGeneratorOn = on.transform;
 		g.OnGeneratorOff = off.transform;
@@ -388,7 +354,7 @@ public class DeviceTests : EngineTest {
 
 	[Fact]
 	public void J32_Generator_WithFuseSwitchesOnAndOff() {
-		Notified on = Receiver(), off = Receiver();
+		Receiver on = Rec(), off = Rec();
 		GeneratorSmall g = Generator(on, off);
 		g.setFusePlugged();
 		Assert.True(g.btnCanvasOnOff.activeSelf);
@@ -407,7 +373,7 @@ public class DeviceTests : EngineTest {
 
 	[Fact]
 	public void Generator_ButtonWithoutFuseDoesNothing() {
-		Notified on = Receiver(), off = Receiver();
+		Receiver on = Rec(), off = Rec();
 		GeneratorSmall g = Generator(on, off);
 		g.btnGeneratorOnOff();
 		Assert.Equal(0, g.generatorON);
@@ -421,9 +387,9 @@ public class DeviceTests : EngineTest {
 	[Fact]
 	public void J33_Elevator_MovesBetweenThePointsOverTimeWithItsSounds() {
 		var e = Add<Elevator>("elevator");
-		e.pointA = Make<Transform>("A", new Vector3(0f, 5f, 0f));
-		e.pointB = Make<Transform>("B", Vector3.zero);
-		e.platform = Make<Transform>("platform", new Vector3(0f, 5f, 0f));
+		e.pointA = Child("A", null, new Vector3(0f, 5f, 0f));
+		e.pointB = Child("B");
+		e.platform = Child("platform", null, new Vector3(0f, 5f, 0f));
 		e.moveSpeed = 0.5f;
 		e.elevatorStartAudioSource = Sound(new GameObject("start"));
 		e.elevatorRuningAudioSource = Sound(new GameObject("running"));
@@ -448,12 +414,12 @@ public class DeviceTests : EngineTest {
 	// ---- kick object ----
 	[Fact]
 	public void J34_Kick_EachKickMovesOneStep_TheLastHidesTheButtonAndNotifies() {
-		Notified done = Receiver();
+		Receiver done = Rec();
 		var k = Add<KickObject>("kick");
-		k.kickObject = Make<Transform>("door", Vector3.zero);
+		k.kickObject = Child("door");
 		k.kickBtn = new GameObject("button").transform;
-		k.startKickPos = Make<Transform>("start", Vector3.zero);
-		k.endKickPos = Make<Transform>("end", new Vector3(4f, 0f, 0f));
+		k.startKickPos = Child("start");
+		k.endKickPos = Child("end", null, new Vector3(4f, 0f, 0f));
 		k.OnKickDone = new[] { done.transform };
 		k.maxKickCount = 2;
 		k.changePosition = true;

@@ -6,31 +6,9 @@ using Xunit;
 
 /// J37-J44: laser, laser cut, lightning, particle effects, blast wave, earthquake and hyperspace.
 public class EffectTests : EngineTest {
-	/// Stands for the scene objects the effects notify, damage or hit.
-	public class Rec : MonoBehaviour {
-		public List<string> log = new List<string>();
-		public float damage;
-		void fcExucuteFunctions() { log.Add("exec"); }
-		void fcStartPlayerDamageOnce(float d) { damage += d; }
-		void damageOn() { log.Add("on"); }
-		void damageOff() { log.Add("off"); }
-	}
-
 	public EffectTests() { CameraShake.setCameraShakeImpulseValue(0); }
 
-	static void NoErrors() {
-		Assert.Empty(Engine.errors);
-		Assert.DoesNotContain(Debug.logged, l => l.StartsWith("Error"));
-	}
-
-	static GameObject Go(string name, Vector3 pos, Transform parent = null) {
-		var go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent, false);
-		go.transform.position = pos;
-		return go;
-	}
-
-	static ParticleSystem Ps(Transform parent) { return Go("ps", parent.position, parent).AddComponent<ParticleSystem>(); }
+	static ParticleSystem Ps(Transform parent) { return Child<ParticleSystem>("ps", parent); }
 
 	static MakeParticlesEmit Fx() {
 		var fx = Add<MakeParticlesEmit>("fx");
@@ -48,7 +26,7 @@ public class EffectTests : EngineTest {
 	}
 
 	static PlayAudio Sound() {
-		var go = Go("sound", Vector3.zero);
+		var go = Child("sound").gameObject;
 		Src(go);
 		return go.AddComponent<PlayAudio>();
 	}
@@ -56,17 +34,17 @@ public class EffectTests : EngineTest {
 	static bool Playing(Component c) { return c.GetComponent<AudioSource>().isPlaying; }
 
 	static Camera Cam() {
-		var go = Go("camera", new Vector3(0, 10, 0));
-		go.tag = "MainCamera";
-		return go.AddComponent<Camera>();
+		var c = Child<Camera>("camera", null, new Vector3(0, 10, 0));
+		c.tag = "MainCamera";
+		return c;
 	}
 
-	static Rec Body(string tag, Vector3 pos, float yaw = 0) {
-		var go = Go(tag, pos);
+	static Receiver Body(string tag, Vector3 pos, float yaw = 0) {
+		var go = Child(tag, null, pos).gameObject;
 		go.tag = tag;
 		go.transform.rotation = Quaternion.Euler(0, yaw, 0);
 		go.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.1f);
-		return go.AddComponent<Rec>();
+		return go.AddComponent<Receiver>();
 	}
 
 	static Material Mat() {
@@ -88,7 +66,7 @@ public class EffectTests : EngineTest {
 		l.maxBounceCount = bounces;
 		l.bounceTags = new[] { "Mirror" };
 		l.energyTags = new[] { "Energy" };
-		l.c_line = Go("line", Vector3.zero).AddComponent<Custom_LineRenderer>();
+		l.c_line = Child<Custom_LineRenderer>("line");
 		l.laserStartEffect = Fx();
 		l.laserEndEffectWeld = Fx();
 		l.laserEndEffectEnergy = Fx();
@@ -101,7 +79,7 @@ public class EffectTests : EngineTest {
 
 	[Fact]
 	public void J37_LaserReflectsToThePlayerAndSwitchesOff() {
-		var laser = MakeLaser(Go("start", Vector3.zero).transform, 3);
+		var laser = MakeLaser(Child("start"), 3);
 		Body("Mirror", new Vector3(0, 0, 5), 135);
 		var player = Body("Player", new Vector3(4, 0, 5), 90);
 		Engine.RunFrames(1);
@@ -133,8 +111,8 @@ public class EffectTests : EngineTest {
 	[InlineData(2, "Wall", "wall", false)]
 	[InlineData(2, "Energy", null, true)]
 	public void J37_BeamBouncesUpToTheLimitAndEndsOnWeldOrEnergy(int bounces, string wallTag, string damaged, bool energy) {
-		var laser = MakeLaser(Go("start", Vector3.zero).transform, bounces);
-		var hit = new Dictionary<string, Rec> {
+		var laser = MakeLaser(Child("start"), bounces);
+		var hit = new Dictionary<string, Receiver> {
 			{ "mirror1", Body("Mirror", new Vector3(0, 0, 5), 135) },
 			{ "mirror2", Body("Mirror", new Vector3(5, 0, 5), 45) },
 			{ "wall", Body(wallTag, new Vector3(5, 0, 0)) },
@@ -151,7 +129,7 @@ public class EffectTests : EngineTest {
 
 	class CutScene {
 		public LaserCut cut;
-		public Rec done;
+		public Receiver done;
 		public LineRenderer2D ring;
 		public Renderer cutRenderer;
 	}
@@ -160,17 +138,17 @@ public class EffectTests : EngineTest {
 	/// 5 units ahead carrying the LaserCut; the cut notifies LaserCutInside and CoolingDown.
 	static CutScene MakeCut(float yaw) {
 		var s = new CutScene();
-		var device = Go("device", Vector3.zero);
-		var rootY = Go("rootY", Vector3.zero, device.transform);
-		rootY.transform.localRotation = Quaternion.Euler(0, yaw, 0);
-		var rootX = Go("rootX", Vector3.zero, rootY.transform);
-		var start = Go("start", Vector3.zero, rootX.transform);
-		var laser = MakeLaser(start.transform, 0);
+		var device = Child("device");
+		var rootY = Child("rootY", device);
+		rootY.localRotation = Quaternion.Euler(0, yaw, 0);
+		var rootX = Child("rootX", rootY);
+		var start = Child("start", rootX);
+		var laser = MakeLaser(start, 0);
 
-		var line2D = Go("cutLine", new Vector3(0, 0, 4.5f)).AddComponent<LineRenderer2D>();
+		var line2D = Child<LineRenderer2D>("cutLine", null, new Vector3(0, 0, 4.5f));
 		s.cutRenderer = line2D.gameObject.AddComponent<MeshRenderer>();
 		s.cutRenderer.sharedMaterial = Mat();
-		s.ring = Go("ring", Vector3.zero).AddComponent<LineRenderer2D>();
+		s.ring = Child<LineRenderer2D>("ring");
 		var inside = Add<LaserCutInside>("inside");
 		inside.lines = new[] { s.ring };
 		inside.pointCount = new[] { 20 };
@@ -179,18 +157,18 @@ public class EffectTests : EngineTest {
 		cool.laserCutRenderer = new[] { s.cutRenderer };
 		cool.coolingTime = 1;
 		cool.coolingCurve = Linear();
-		s.done = Go("done", Vector3.zero).AddComponent<Rec>();
+		s.done = Child<Receiver>("done");
 		cool.tOnCoolingDone = new[] { s.done.transform };
 
 		s.cut = Add<LaserCut>("plate");
 		s.cut.transform.position = new Vector3(0, 0, 5);
 		s.cut.raycastNeedCollider = s.cut.gameObject.AddComponent<MeshCollider>();
-		s.cut.parentLaserDeviceModelRot = device.transform;
+		s.cut.parentLaserDeviceModelRot = device;
 		s.cut.laser = laser;
-		s.cut.startPointLaser = start.transform;
-		s.cut.rootX = rootX.transform;
-		s.cut.rootY = rootY.transform;
-		s.cut.trackingPoint = Go("tracking", s.cut.transform.position, s.cut.transform).transform;
+		s.cut.startPointLaser = start;
+		s.cut.rootX = rootX;
+		s.cut.rootY = rootY;
+		s.cut.trackingPoint = Child("tracking", s.cut.transform);
 		s.cut.cutRadius = 0.3f;
 		s.cut.cutTime = 1;
 		s.cut.positionByTimeCurve = Linear();
@@ -243,38 +221,38 @@ public class EffectTests : EngineTest {
 	}
 
 	static Transform Bolt(string name) {
-		var go = Go(name, Vector3.zero);
+		var go = Child(name).gameObject;
 		var bolt = go.AddComponent<LightningSv2>();
 		bolt.destroyOnEnd = false;
 		bolt.line = go.AddComponent<LineRenderer>();
 		bolt.line.sharedMaterial = Mat();
-		bolt.endPoint = Go("end", new Vector3(0, 0, 4), go.transform).transform;
+		bolt.endPoint = Child("end", go.transform, new Vector3(0, 0, 4));
 		return go.transform;
 	}
 
 	[Fact]
 	public void J39_LightningStrikesTheTargetWithBurstsLightsExplosionAndShake() {
 		var camera = Cam().gameObject.AddComponent<CameraShake>();
-		var prefabs = Go("prefabs", new Vector3(0, -50, 0)).AddComponent<ElectricPrefabs>();
-		Src((prefabs.lightningAudioNormal = Go("audio", Vector3.zero).transform).gameObject);
-		Ps(prefabs.electricBurst = Go("burst", Vector3.zero).transform);
-		var light = Go("light", Vector3.zero);
+		var prefabs = Child<ElectricPrefabs>("prefabs", null, new Vector3(0, -50, 0));
+		Src((prefabs.lightningAudioNormal = Child("audio")).gameObject);
+		Ps(prefabs.electricBurst = Child("burst"));
+		var light = Child("light").gameObject;
 		light.AddComponent<FireLight>();
 		light.GetComponent<Light>().enabled = false;
 		prefabs.LightningLightMaxIntensity = light.transform;
 		prefabs.directionPrefabs = new[] { Bolt("boltA"), Bolt("boltB") };
 		prefabs.mediumPrefabs = new[] { Bolt("boltM") };
 
-		var player = Go("Player", new Vector3(0, 0, 6));
+		var player = Child("Player", null, new Vector3(0, 0, 6)).gameObject;
 		player.tag = "Player";
 		player.AddComponent<SphereCollider>();
 		player.AddComponent<Rigidbody>().useGravity = false;
-		var hurt = player.AddComponent<Rec>();
+		var hurt = player.AddComponent<Receiver>();
 
 		var manager = Add<LightningManager>("manager");
-		var spawn = Go("spawn", Vector3.zero, manager.transform).transform;
-		var second = Go("second", Vector3.zero).AddComponent<SecondaryLightning>();
-		var shake = Go("shake", Vector3.zero).AddComponent<CameraShakeInvoke>();
+		var spawn = Child("spawn", manager.transform);
+		var second = Child<SecondaryLightning>("second");
+		var shake = Child<CameraShakeInvoke>("shake");
 		shake.impulseValue = 5;
 		var explosion = Fx();
 		Set(manager, "ePrefabs", prefabs);
@@ -313,9 +291,9 @@ public class EffectTests : EngineTest {
 		fx.minDelay = fx.maxDelay = 1;
 		var ps = Ps(fx.transform);
 		ps.duration = 1;
-		fx.m_light = Go("light", Vector3.zero).AddComponent<FireLight>();
+		fx.m_light = Child<FireLight>("light");
 		fx.m_light.GetComponent<Light>().enabled = false;
-		fx.randomAudio = Go("audio", Vector3.zero).AddComponent<PlayRandomAudio>();
+		fx.randomAudio = Child<PlayRandomAudio>("audio");
 		var clips = new[] { new AudioClip { length = 0.5f }, new AudioClip { length = 0.5f } };
 		fx.randomAudio.clips = clips;
 		var audio = fx.randomAudio.gameObject.AddComponent<AudioSource>();
@@ -371,12 +349,12 @@ public class EffectTests : EngineTest {
 	[Fact]
 	public void J42_BlastWaveMovesGrowsPushesAndHurtsThePlayer() {
 		var blast = Add<ParticlesColliderController>("blast");
-		var sphere = Go("sphere", Vector3.zero, blast.transform);
+		var sphere = Child("sphere", blast.transform).gameObject;
 		sphere.AddComponent<SphereCollider>().isTrigger = true;
 		sphere.AddComponent<TriggerColliderChild>().reactTags = new[] { "Player" };
 		blast.tCollider = sphere.transform;
-		blast.pointA = Go("a", Vector3.zero).transform;
-		blast.pointB = Go("b", new Vector3(0, 0, 4)).transform;
+		blast.pointA = Child("a");
+		blast.pointB = Child("b", null, new Vector3(0, 0, 4));
 		Set(blast, "applyDamage", true);
 		Set(blast, "endRadius", 3f);
 		var player = Body("Player", new Vector3(0, 0, 2.5f));
@@ -424,10 +402,10 @@ public class EffectTests : EngineTest {
 	public void J44_HyperSpaceStretchesNotifiesFadesAndHides() {
 		var hyper = Add<HyperSpaceGame>("hyper");
 		hyper.animationTime = 1;
-		hyper.renderer = Go("streaks", Vector3.zero).AddComponent<ParticleSystemRenderer>();
-		hyper.rendererStarsStatic = Go("stars", Vector3.zero).AddComponent<ParticleSystemRenderer>();
+		hyper.renderer = Child<ParticleSystemRenderer>("streaks");
+		hyper.rendererStarsStatic = Child<ParticleSystemRenderer>("stars");
 		hyper.rendererStarsStatic.sharedMaterial = Mat();
-		var entered = Go("entered", Vector3.zero).AddComponent<Rec>();
+		var entered = Child<Receiver>("entered");
 		hyper.OnHyperSpaceEnteredT = entered.transform;
 		Activate(hyper);
 		Engine.RunFrames(1);

@@ -1,7 +1,5 @@
 using System;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
@@ -9,74 +7,12 @@ using Object = UnityEngine.Object;
 
 /// J1-J7: HUD and menus, player health, movement, footsteps, touch controls, platform and screen, save and continue.
 public class PlayerTests : EngineTest {
-	/// Counts the "fcExucuteFunctions" notifications a wired Transform receives.
-	public class Hit : MonoBehaviour {
-		public int count;
-		void fcExucuteFunctions() { count++; }
-	}
-
 	public PlayerTests() {
 		PlayerInputs.deleteArrays();   // a static list: touch pads of an earlier scene must not linger
 	}
 
-	static string Gt(string key) { return ltLoad.ltl.fcGT(key); }
-
-	/// As the scene does: every empty reference field gets a child object with its component (audio with a clip),
-	/// arrays start empty as Unity serializes them; the names in skip stay empty.
-	static T Fill<T>(T c, params string[] skip) where T : Component {
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-			Type t = f.FieldType;
-			if (f.GetValue(c) != null || Array.IndexOf(skip, f.Name) >= 0) continue;
-			object v = null;
-			if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
-			else if (t == typeof(GameObject)) v = Child(c.transform, f.Name).gameObject;
-			else if (t == typeof(Transform)) v = Child(c.transform, f.Name);
-			else if (typeof(Component).IsAssignableFrom(t)) v = Make(Child(c.transform, f.Name).gameObject, t);
-			else if (t == typeof(AnimationCurve)) v = new AnimationCurve();
-			else if (t == typeof(AudioMixer) || t == typeof(AudioMixerSnapshot)) v = Activator.CreateInstance(t);
-			f.SetValue(c, v);
-		}
-		return c;
-	}
-
-	static Component Make(GameObject go, Type t) {
-		if (t == typeof(PlayAudio)) Make(go, typeof(AudioSource));
-		Component c = go.AddComponent(t);
-		if (c is AudioSource a) a.clip = new AudioClip { name = t.Name, length = 0.5f };
-		return c;
-	}
-
-	static Transform Child(Transform parent, params string[] path) {
-		foreach (string n in path) {
-			Transform c = parent.Find(n);
-			if (c == null) { c = new GameObject(n).transform; c.SetParent(parent, false); }
-			parent = c;
-		}
-		return parent;
-	}
-
-	static GameObject Btn(Transform parent, string name) {
-		GameObject go = Child(parent, name).gameObject;
-		go.AddComponent<Image>();
-		go.AddComponent<UIButton>().button = go.AddComponent<Button>();
-		return go;
-	}
-
 	static AudioClip[] Clips(string name) {
 		return new[] { new AudioClip { name = name + "0", length = 0.3f }, new AudioClip { name = name + "1", length = 0.3f } };
-	}
-
-	static mainUIcontroll Hud() {
-		Activate(Add<EventSystem>("EventSystem"));
-		var h = Add<mainUIcontroll>("HUD");
-		h.tag = "mainControll";
-		h.buttonContinue = Btn(h.transform, "Continue");
-		h.buttonMainMenu = Btn(h.transform, "MainMenu");
-		h.YesButton = Btn(h.transform, "Yes");
-		h.NoButton = Btn(h.transform, "No");
-		h.blackColor = Color.black;
-		Activate(Fill(h));
-		return h;
 	}
 
 	static myPlayer Player(float recovery) {
@@ -104,8 +40,8 @@ public class PlayerTests : EngineTest {
 		rb.useGravity = gravity;
 		rb.mass = 10f;
 		c.advancedSettings.groundCheckDistance = 0.1f;
-		c.cameraParent = Child(c.transform, "Head");
-		c.cam = Child(c.cameraParent, "Camera").gameObject.AddComponent<Camera>();
+		c.cameraParent = Child("Head", c.transform);
+		c.cam = Child<Camera>("Camera", c.cameraParent);
 		c.cam.gameObject.AddComponent<HeadBob>().controller = c;
 		Activate(c);
 		return c;
@@ -132,9 +68,9 @@ public class PlayerTests : EngineTest {
 		Assert.True(h.ingameAudioMixer.GetFloat("ingameVolume", out gameDb));
 		Assert.Equal(-40f, menuDb);
 		Assert.Equal(-40f, gameDb);
-		Assert.Equal(Gt("menu_continue"), h.continueText.text);
-		Assert.Equal(Gt("main_menu_yes"), h.YesText.text);
-		Assert.Equal("  " + Gt("ui_saved_game") + " - 8", h.gamePartSection.text);
+		Assert.Equal(T("menu_continue"), h.continueText.text);
+		Assert.Equal(T("main_menu_yes"), h.YesText.text);
+		Assert.Equal("  " + T("ui_saved_game") + " - 8", h.gamePartSection.text);
 
 		Press("Cancel");
 		Assert.Equal(0f, Time.timeScale);
@@ -146,7 +82,7 @@ public class PlayerTests : EngineTest {
 
 		h.fcGoToMainMenu();
 		Assert.True(h.modalWindow.activeSelf);
-		Assert.Equal(Gt("main_menu_ig"), h.modalWindowText.text);
+		Assert.Equal(T("main_menu_ig"), h.modalWindowText.text);
 		h.fcYes();
 		Assert.Equal(1, PlayerPrefs.GetInt("fromGameToMainMenuData"));
 		Assert.Equal("loadingScreen", Application.lastLoadRequest);
@@ -233,7 +169,7 @@ public class PlayerTests : EngineTest {
 		Assert.True(p.GetComponent<Rigidbody>().isKinematic);
 
 		Engine.RunSeconds(4f);
-		Assert.Equal(Gt("menu_restart"), h.continueText.text);
+		Assert.Equal(T("menu_restart"), h.continueText.text);
 		Assert.True(h.ingameMenuGameObject.activeSelf);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(h.buttonContinue, EventSystem.current.currentSelectedGameObject);
@@ -477,25 +413,14 @@ public class PlayerTests : EngineTest {
 
 	static computerCodeEnter Door(Transform root) {
 		var d = Add<computerCodeEnter>("Door", root);
-		foreach (string s in new[] { "1", "2" }) {
-			foreach (string key in new[] { "Open", "Close", "Enter", "Delete" })
-				Child(d.transform, "UISide" + s, "Canvas" + s, key, "Text").gameObject.AddComponent<Text>();
-			Child(d.transform, "UISide" + s, "Canvas" + s, "Num8");
-			Child(d.transform, "UISide" + s, "Canvas" + s, "Num9");
-		}
-		d.doorObject = Child(d.transform, "DoorObject");
-		Child(d.doorObject, "Wing").gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "open", length = 1f };
-		d.terminalsVersionSide1 = new GameObject[8];
-		d.terminalsVersionSide2 = new GameObject[8];
-		for (int i = 0; i < 8; i++) {
-			d.terminalsVersionSide1[i] = Child(d.transform, "Screen1_" + i).gameObject;
-			d.terminalsVersionSide2[i] = Child(d.transform, "Screen2_" + i).gameObject;
-		}
+		KeypadSides(d);
+		d.doorObject = Child("DoorObject", d.transform);
+		Child<Animation>("Wing", d.doorObject).clip = new AnimationClip { name = "open", length = 1f };
 		return Fill(d, "onDoorOpen", "onDoorClose");
 	}
 
 	/// One level: the HUD, and under the level root a save point (point 1, at z 10), a generator, a door terminal.
-	static (myPlayer, GeneratorSmall, computerCodeEnter, Hit) Level() {
+	static (myPlayer, GeneratorSmall, computerCodeEnter, Receiver) Level() {
 		Application.loadedLevel = 2;
 		var hud = Hud();
 		var root = new GameObject("Level").transform;
@@ -504,7 +429,7 @@ public class PlayerTests : EngineTest {
 		point.transform.position = new Vector3(0f, 0f, 10f);
 		point.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		var g = Add<GeneratorSmall>("Generator", root);
-		var on = Add<Hit>("OnGeneratorOn", root);
+		var on = Add<Receiver>("OnGeneratorOn", root);
 		g.OnGeneratorOn = on.transform;
 		g.matOn = new Material((Shader)null) { name = "on" };
 		g.matOff = new Material((Shader)null) { name = "off" };
@@ -530,7 +455,7 @@ public class PlayerTests : EngineTest {
 		Engine.RunFrames(1);
 		Assert.Equal(1, PlayerPrefs.GetInt("loadSavedGamePointData"));
 		Assert.Equal(2, PlayerPrefs.GetInt("loadSavedGameLevelIndexData"));
-		Assert.Equal(Gt("ui_game_saved"), Object.FindObjectOfType<mainUIcontroll>().textTutorial.text);
+		Assert.Equal(T("ui_game_saved"), Object.FindObjectOfType<mainUIcontroll>().textTutorial.text);
 
 		Engine.Reset();   // the game is continued later in a new scene
 		PlayerPrefs.SetInt("continuePlayData", 1);
@@ -540,7 +465,7 @@ public class PlayerTests : EngineTest {
 		Assert.Equal("on", g2.diodeRenderer.sharedMaterial.name);
 		Assert.Equal(1, on2.count);
 		Assert.Equal(1, d2.opened);
-		Assert.Equal(Gt("ui_opened"), d2.lockedText.text);
+		Assert.Equal(T("ui_opened"), d2.lockedText.text);
 		Assert.True(d2.openDoorAnimation.isPlaying);
 		Assert.Equal(75f, p2.health);
 		Assert.Empty(Engine.errors);

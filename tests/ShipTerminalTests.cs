@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -9,14 +8,6 @@ using Xunit;
 
 /// The terminal screens of the station and the ship (J16-J28).
 public class ShipTerminalTests : EngineTest {
-	/// A scene object wired to a terminal's notification field: records each "fcExucuteFunctions".
-	public class Receiver : MonoBehaviour {
-		public int calls;
-		void fcExucuteFunctions() { calls++; }
-	}
-
-	static string T(string key) { return ltLoad.ltl.fcGT(key); }
-
 	/// T as its scene holds it (inactive until Activate): saveRoot is itself, every UI, canvas-group and
 	/// audio field and every "...Button" object gets its own child; alarms get a looping clip.
 	static C Wired<C>(Transform parent = null) where C : MonoBehaviour {
@@ -25,16 +16,10 @@ public class ShipTerminalTests : EngineTest {
 			Type t = f.FieldType;
 			if (f.Name == "saveRoot") f.SetValue(c, c.transform);
 			else if (t.Namespace == "UnityEngine.UI" || t == typeof(AudioSource) || t == typeof(CanvasGroup)) {
-				var go = new GameObject(f.Name);
-				go.transform.SetParent(c.transform, false);
-				Component part = go.AddComponent(t);
+				Component part = Child(f.Name, c.transform).gameObject.AddComponent(t);
 				if (part is AudioSource a) { a.clip = new AudioClip { length = 1f }; a.loop = true; }
 				f.SetValue(c, part);
-			} else if (t == typeof(GameObject) && f.Name.EndsWith("Button")) {
-				var go = new GameObject(f.Name);
-				go.transform.SetParent(c.transform, false);
-				f.SetValue(c, go);
-			}
+			} else if (t == typeof(GameObject) && f.Name.EndsWith("Button")) f.SetValue(c, Child(f.Name, c.transform).gameObject);
 		}
 		return c;
 	}
@@ -46,27 +31,13 @@ public class ShipTerminalTests : EngineTest {
 		return c;
 	}
 
-	static Receiver Rec() { return new GameObject("receiver").AddComponent<Receiver>(); }
-
 	static corridorPanel Panel() {
-		var p = new GameObject("corridor panel").AddComponent<corridorPanel>();
-		p.panelText = new GameObject("panel text").AddComponent<Text>();
+		var p = Child<corridorPanel>("corridor panel");
+		p.panelText = Child<Text>("panel text");
 		return p;
 	}
 
 	static void Events() { new GameObject("event system", typeof(EventSystem)); }
-
-	static GameObject[] Pages(Transform parent, int n) {
-		var pages = new GameObject[n];
-		for (int i = 0; i < n; i++) {
-			pages[i] = new GameObject("page " + i);
-			pages[i].transform.SetParent(parent, false);
-		}
-		return pages;
-	}
-
-	/// "1" for each page shown, e.g. "010000000" for page 1 alone.
-	static string Shown(GameObject[] pages) { return string.Concat(pages.Select(p => p.activeSelf ? "1" : "0")); }
 
 	/// Every text shown over the given seconds, frame by frame.
 	static HashSet<string> Watch(Text text, float seconds) {
@@ -92,9 +63,7 @@ public class ShipTerminalTests : EngineTest {
 	/// The hall terminal with its glass, nine pages, a CO2 screen and the cursor trigger, as in the scene.
 	static computerTerminalHall Hall(out terminalCursor cursor, out computerTerminalCO2 co2) {
 		var hall = Wired<computerTerminalHall>();
-		var content = new GameObject("content");
-		content.transform.SetParent(hall.transform, false);
-		new GameObject("glass", typeof(MeshRenderer)).transform.SetParent(content.transform, false);
+		Child<MeshRenderer>("glass", Child("content", hall.transform));
 		hall.computersList = Pages(hall.transform, 9);
 		co2 = Wired<computerTerminalCO2>(hall.transform);
 		cursor = Wired<terminalCursor>(hall.transform);
@@ -140,18 +109,18 @@ public class ShipTerminalTests : EngineTest {
 		Assert.True(r.alarmAudioSource.isPlaying && r.emergencySutdownButton.activeSelf);
 
 		r.fcEmergencyShutdown();
-		Assert.Equal(1, start.calls);
+		Assert.Equal(1, start.count);
 		Assert.Equal(0.7f, r.CO2SLider.value);
 		Assert.Equal(T("ui_manual_suction"), r.systemErrorInfo.text);
 		Engine.RunSeconds(20f);
 		Assert.InRange(r.CO2SLider.value, 0.1f, 0.5f);
-		Assert.Equal(0, done.calls);
+		Assert.Equal(0, done.count);
 		Engine.RunSeconds(9f);
 		Assert.True(r.CO2SLider.value < r.co2MinValue);
 		Assert.Equal(T("ui_sys_off"), r.warningText.text);
 		Assert.False(r.alarmAudioSource.isPlaying || r.alarmButton.activeSelf);
 		Assert.Equal(1, r.isDone);
-		Assert.Equal(1, done.calls);
+		Assert.Equal(1, done.count);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -266,7 +235,7 @@ public class ShipTerminalTests : EngineTest {
 		Engine.RunSeconds(0.2f);
 		Assert.True(c.redirectButton.activeSelf);
 		c.fcRedirectionButton();
-		Assert.Equal(1, redirect.calls);
+		Assert.Equal(1, redirect.count);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -279,13 +248,13 @@ public class ShipTerminalTests : EngineTest {
 		d.onRedirectionButton = redirect.transform;
 		Events();
 		Started(d).fcStartDecontamination();
-		Assert.Equal(1, start.calls);
+		Assert.Equal(1, start.count);
 		Assert.Equal(T("ui_wait_cleaning"), d.systemErrorInfo.text);
 		Engine.RunSeconds(20f);
 		Assert.InRange(d.screenSlider.value, 0.7f, 0.9f);
 		Engine.RunSeconds(6f);
 		Assert.False(d.screenSlider.gameObject.activeSelf);
-		Assert.Equal(1, done.calls);
+		Assert.Equal(1, done.count);
 		Assert.Equal(1, d.isDone);
 		Assert.Equal(T("ui_decon_ok"), d.warningInfoText.text);
 
@@ -297,7 +266,7 @@ public class ShipTerminalTests : EngineTest {
 		Assert.Equal(T("ui_alarm") + "\n" + T("on"), d.alarmButtonText.text);
 
 		d.fcRedirectionButton();
-		Assert.Equal(1, redirect.calls);
+		Assert.Equal(1, redirect.count);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -341,7 +310,7 @@ public class ShipTerminalTests : EngineTest {
 		Assert.Equal(T("ui_hyperdrive_info"), h.hyperDriveErrorText.text);
 
 		h.fcHypeDriveButton();
-		Assert.Equal(1, run.calls);
+		Assert.Equal(1, run.count);
 		Assert.False(h.hyperDriveButton.activeSelf);
 		Engine.RunSeconds(0.35f);
 		Assert.Equal(T("ui_start_engine"), h.hyperDriveErrorText.text);
@@ -436,11 +405,11 @@ public class ShipTerminalTests : EngineTest {
 		Engine.RunSeconds(2f);
 		r.fcEmergencyShutdown();
 		d.fcStartDecontamination();
-		Assert.Equal(1, rStart.calls);
-		Assert.Equal(1, dStart.calls);
+		Assert.Equal(1, rStart.count);
+		Assert.Equal(1, dStart.count);
 		Engine.RunSeconds(27f);
 		d.fcStartDecontamination();
-		Assert.Equal(2, dStart.calls);
+		Assert.Equal(2, dStart.count);
 		Assert.Equal(0f, d.screenSlider.value, 1);
 	}
 

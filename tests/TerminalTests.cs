@@ -8,42 +8,9 @@ using Xunit;
 
 /// J8-J15: the door keypad and the computer table terminals.
 public class TerminalTests : EngineTest {
-	/// Stands for the scene objects the terminals notify or tell their selected button.
-	class Receiver : MonoBehaviour {
-		public int calls;
-		public GameObject selected;
-		void fcExucuteFunctions() { calls++; }
-		void fcSetFirstSelectedButton(GameObject button) { selected = button; }
-	}
+	static GameObject Rcv() { return Rec().gameObject; }
 
-	static string T(string key) { return ltLoad.ltl.fcGT(key); }
-
-	static void NoErrors() {
-		Assert.Empty(Engine.errors);
-		Assert.DoesNotContain(Debug.logged, l => l.StartsWith("Error"));
-	}
-
-	static Transform Child(Transform parent, string name) {
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go.transform;
-	}
-
-	static T New<T>(string name, Transform parent) where T : Component {
-		return Child(parent, name).gameObject.AddComponent<T>();
-	}
-
-	static GameObject Rcv() { return New<Receiver>("receiver", null).gameObject; }
-
-	static int Calls(GameObject go) { return go.GetComponent<Receiver>().calls; }
-
-	static GameObject[] Screens(Transform parent, int n) {
-		return Enumerable.Range(0, n).Select(i => Child(parent, "screen" + i).gameObject).ToArray();
-	}
-
-	static string Shown(GameObject[] screens) {
-		return string.Concat(screens.Select(s => s.activeSelf ? "1" : "0"));
-	}
+	static int Calls(GameObject go) { return go.GetComponent<Receiver>().count; }
 
 	/// The scene's wiring: each empty text, image, slider, sound or object field gets an object of
 	/// its own under the terminal (sounds get a 1 s clip); saveRoot is the terminal itself; strings
@@ -54,10 +21,10 @@ public class TerminalTests : EngineTest {
 			if (f.GetValue(c) != null) continue;
 			if (t == typeof(string)) f.SetValue(c, "");
 			else if (f.Name == "saveRoot") f.SetValue(c, c.transform);
-			else if (t == typeof(GameObject)) f.SetValue(c, Child(c.transform, f.Name).gameObject);
-			else if (t == typeof(Text) || t == typeof(Image) || t == typeof(Slider)) f.SetValue(c, Child(c.transform, f.Name).gameObject.AddComponent(t));
+			else if (t == typeof(GameObject)) f.SetValue(c, Child(f.Name, c.transform).gameObject);
+			else if (t == typeof(Text) || t == typeof(Image) || t == typeof(Slider)) f.SetValue(c, Child(f.Name, c.transform).gameObject.AddComponent(t));
 			else if (t == typeof(AudioSource)) {
-				var a = New<AudioSource>(f.Name, c.transform);
+				var a = Child<AudioSource>(f.Name, c.transform);
 				a.clip = new AudioClip { length = 1f };
 				f.SetValue(c, a);
 			}
@@ -70,15 +37,9 @@ public class TerminalTests : EngineTest {
 	/// A started keypad with both sides' buttons, eight screens a side and a door whose leaf has a 1 s clip.
 	static computerCodeEnter Keypad(string code = null) {
 		var k = Add<computerCodeEnter>("keypad");
-		foreach (string side in new[] { "1", "2" }) {
-			Transform canvas = Child(Child(k.transform, "UISide" + side), "Canvas" + side);
-			foreach (string key in new[] { "Num8", "Num9" }) Child(canvas, key);
-			foreach (string button in new[] { "Open", "Close", "Enter", "Delete" }) New<Text>("Text", Child(canvas, button));
-		}
-		k.terminalsVersionSide1 = Screens(k.transform, 8);
-		k.terminalsVersionSide2 = Screens(k.transform, 8);
-		k.doorObject = Child(null, "door");
-		New<Animation>("leaf", k.doorObject).clip = new AnimationClip { name = "open", length = 1f };
+		KeypadSides(k);
+		k.doorObject = Child("door");
+		Child<Animation>("leaf", k.doorObject).clip = new AnimationClip { name = "open", length = 1f };
 		k.onDoorOpen = Rcv().transform;
 		k.onDoorClose = Rcv().transform;
 		k.onDoorOpenArray = new Transform[0];
@@ -202,7 +163,7 @@ public class TerminalTests : EngineTest {
 
 	static computerTable Table() {
 		var c = Add<computerTable>("table");
-		c.computersList = Screens(c.transform, 7);
+		c.computersList = Pages(c.transform, 7);
 		Wire(c);
 		Activate(c);
 		return c;
@@ -300,13 +261,13 @@ public class TerminalTests : EngineTest {
 	[Fact]
 	public void J12_StoryPagesShowTextsOrErrors() {
 		var s = Add<storyText>("story");
-		s.menuButtons = Screens(s.transform, 5).Select(b => { b.AddComponent<Image>(); return b.AddComponent<Button>(); }).ToArray();
-		s.menuTexts = Screens(s.transform, 5).Select(t => t.AddComponent<Text>()).ToArray();
+		s.menuButtons = Pages(s.transform, 5).Select(b => { b.AddComponent<Image>(); return b.AddComponent<Button>(); }).ToArray();
+		s.menuTexts = Pages(s.transform, 5).Select(t => t.AddComponent<Text>()).ToArray();
 		s.menuContent = new int[5];
 		s.menuColor = Color.black;
 		s.menuSelectedColor = Color.green;
 		s.logBookTextId = "ui_error_system_damage_protocols";
-		var cursor = New<Receiver>("cursor", s.transform);
+		var cursor = Child<Receiver>("cursor", s.transform);
 		Wire(s);
 		Activate(s);
 		Engine.RunFrames(1);
@@ -339,7 +300,7 @@ public class TerminalTests : EngineTest {
 
 	static corridorPanel Panel() {
 		var p = Add<corridorPanel>("corridor panel");
-		p.panelText = New<Text>("text", p.transform);
+		p.panelText = Child<Text>("text", p.transform);
 		Activate(p);
 		return p;
 	}
@@ -350,7 +311,7 @@ public class TerminalTests : EngineTest {
 		c.corridorPanel = panel.gameObject;
 		c.highCO2COlor = Color.red;
 		Wire(c);
-		New<EventSystem>("events", null);
+		Child<EventSystem>("events");
 		Activate(c);
 		Engine.RunFrames(1);
 		c.fcSetErrorPlaceCO2("ui_navigation");
