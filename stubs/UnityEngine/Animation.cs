@@ -71,30 +71,15 @@ namespace UnityEngine {
             }
         }
 
-        public bool IsPlaying(string name) {
-            AnimationState s = StateFor(name);
-            return s != null && s.playing;
-        }
-
+        // Plays the default clip's state from its current time and stops the other states.
         public bool Play() {
             if (_clip == null) return false;
-            return Play(_clip.name);
-        }
-
-        // Stops the other states and plays this one from its current time.
-        public bool Play(string animation) {
-            AnimationState state = StateFor(animation);
-            if (state == null) return false;
+            AnimationState state = StateFor(_clip.name);
             foreach (AnimationState s in states) {
                 if (s != state && s.playing) { s.playing = false; s.time = 0f; }
             }
             state.playing = true;
             return true;
-        }
-
-        // Stops every state and rewinds it.
-        public void Stop() {
-            foreach (AnimationState s in states) { s.playing = false; s.time = 0f; }
         }
 
         AnimationState StateFor(string name) {

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine...): written from this game's calls; renders nothing, plays no sound.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -13,7 +12,7 @@ namespace UnityEngine {
     }
 
     // Plays nothing: it keeps its settings and its play state. Playing advances `time` each frame
-    // (Engine.FrameStep) by the unscaled frame time * pitch, as audio ignores Time.timeScale; a clip
+    // (Engine.FrameStep) by the unscaled frame time, as audio ignores Time.timeScale; a clip
     // that does not loop ends at its length.
     public class AudioSource : Behaviour {
         bool playing;
@@ -22,7 +21,6 @@ namespace UnityEngine {
         public float volume = 1f;
         public bool mute;
         public bool loop;
-        public float pitch = 1f;
         public float time;
 
         static AudioSource() {
@@ -46,7 +44,7 @@ namespace UnityEngine {
             foreach (AudioSource a in Engine.All<AudioSource>()) {
                 if (!a.playing || !a.enabled) continue;
                 if (a.clip == null) { a.playing = false; a.time = 0f; continue; }
-                a.time += dt * Math.Abs(a.pitch);
+                a.time += dt;
                 float len = a.clip.length;
                 if (a.time < len) continue;
                 if (a.loop && len > 0f) {
@@ -61,21 +59,13 @@ namespace UnityEngine {
 
     namespace Audio {
         public class AudioMixerSnapshot : Object {
-            // Unity sets this from the mixer asset; the setter is for the host.
-            public AudioMixer audioMixer { get; set; }
-
-            // Records this snapshot as its mixer's current one (the blend itself is not modelled).
-            public void TransitionTo(float timeToReach) {
-                if (audioMixer != null) audioMixer.lastSnapshot = this;
-            }
+            // The blend to this snapshot's mix is not modelled (nothing is heard).
+            public void TransitionTo(float timeToReach) { }
         }
 
         // Keeps the exposed parameters that are set on it.
         public class AudioMixer : Object {
             readonly Dictionary<string, float> values = new Dictionary<string, float>();
-
-            // The snapshot last transitioned to (for the host; Unity does not expose it).
-            public AudioMixerSnapshot lastSnapshot { get; internal set; }
 
             public bool SetFloat(string name, float value) {
                 values[name] = value;

@@ -11,8 +11,6 @@ namespace UnityEngine {
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; internal set; }
 		internal static float frameDelta;
 	}
@@ -40,7 +38,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
 			objects.Clear(); destroyQueue.Clear(); invokes.Clear(); routines.Clear(); errors.Clear();
-			Time.time = 0f; Time.unscaledTime = 0f; Time.frameCount = 0; Time.frameDelta = 0f; Time.unscaledDeltaTime = 0f;
+			Time.time = 0f; Time.frameCount = 0; Time.frameDelta = 0f; Time.unscaledDeltaTime = 0f;
 			Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; fixedAccumulator = 0;
 			Resetting?.Invoke();
 		}
@@ -57,7 +55,7 @@ namespace UnityEngine {
 
 		static void Frame() {
 			Time.frameCount++;
-			Time.unscaledDeltaTime = FrameTime; Time.unscaledTime += FrameTime;
+			Time.unscaledDeltaTime = FrameTime;
 			Time.frameDelta = FrameTime * Time.timeScale;
 			Time.time += Time.frameDelta;
 			CallStarts();
@@ -68,7 +66,6 @@ namespace UnityEngine {
 				foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate", null);
 				Guard(FixedStep);
 				inFixedStep = false;
-				StepRoutines(c => c.waitFor is WaitForFixedUpdate);
 			}
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update", null);
 			foreach (Invocation inv in invokes.ToArray()) {

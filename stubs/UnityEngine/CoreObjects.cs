@@ -6,7 +6,6 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum Space { World = 0, Self = 1 }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
@@ -15,7 +14,6 @@ namespace UnityEngine {
 	public sealed class RequireComponent : Attribute {
 		public Type[] types;
 		public RequireComponent(Type type) { types = new[] { type }; }
-		public RequireComponent(Type type, Type type2) { types = new[] { type, type2 }; }
 	}
 
 	public class Object {
@@ -45,8 +43,6 @@ namespace UnityEngine {
 			if (Dead(obj)) return;
 			Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static T FindObjectOfType<T>() where T : Object {
 			T[] all = FindObjectsOfType<T>();
@@ -62,12 +58,7 @@ namespace UnityEngine {
 			return found.ToArray();
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null, null, false); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, null, null, parent, false); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation, null, true); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Engine.Clone(original, position, rotation, parent, true); }
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null, null, false); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation, null, true); }
 	}
 
 	public sealed class GameObject : Object {
@@ -77,7 +68,6 @@ namespace UnityEngine {
 		public int layer;
 		public string tag { get; set; } = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			transformComponent = new Transform();
@@ -91,7 +81,6 @@ namespace UnityEngine {
 		internal GameObject(string name, bool active) : this(name) { activeFlag = active; }
 
 		public Transform transform { get { return transformComponent; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy {
 			get {
@@ -123,20 +112,13 @@ namespace UnityEngine {
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
-		public Component GetComponent(string type) {
-			foreach (Component c in components) if (c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>() {
 			var list = new List<T>();
 			foreach (Component c in components) if (c is T t && !c.destroyed) list.Add(t);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>() { return transformComponent.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return transformComponent.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return transformComponent.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transformComponent.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return transformComponent.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -156,15 +138,6 @@ namespace UnityEngine {
 			Engine.Deliver(targets, methodName, value, options);
 		}
 
-		public static GameObject Find(string name) {
-			foreach (GameObject go in Engine.objects) {
-				if (!go.activeInHierarchy) continue;
-				if (name.Contains("/")) {
-					if (go.transform.parentTransform == null && go.transform.Find(name.Substring(name.IndexOf('/') + 1)) is Transform t && name.StartsWith(go.name + "/") && t.gameObject.activeInHierarchy) return t.gameObject;
-				} else if (go.name == name) return go;
-			}
-			return null;
-		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) {
 			GameObject[] all = FindGameObjectsWithTag(tag);
@@ -191,7 +164,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) {
@@ -206,14 +178,6 @@ namespace UnityEngine {
 					foreach (Component c in t.gameObject.components) if (c is T x && !c.destroyed) list.Add(x);
 			}, includeInactive);
 			return list.ToArray();
-		}
-		public T GetComponentInParent<T>() {
-			for (Transform t = transform; t != null; t = t.parentTransform) {
-				if (!t.gameObject.activeInHierarchy) continue;
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
 		}
 
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
@@ -250,7 +214,6 @@ namespace UnityEngine {
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, rate = repeatRate }); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.target == this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -261,9 +224,7 @@ namespace UnityEngine {
 			return Engine.StartRoutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) Engine.StopRoutine(c); }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.routine == routine) Engine.StopRoutine(c); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopRoutine(routine); }
-		public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) Engine.StopRoutine(c); }
 	}
 
 	public class YieldInstruction { }
@@ -281,5 +242,4 @@ namespace UnityEngine {
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine...): written from this game's calls; renders nothing, plays no sound.
-using System;
-
 namespace UnityEngine {
     // A particle system without particles: it keeps its settings and its play state. Playing advances
     // its time each frame (Engine.FrameStep); a system that does not loop stops by itself after `duration`.
@@ -25,14 +23,13 @@ namespace UnityEngine {
 
         public bool isPlaying { get { return playing; } }
 
-        public void Play() { Play(true); }
-        public void Play(bool withChildren) {
-            foreach (ParticleSystem ps in Targets(withChildren)) ps.PlaySelf();
+        // Play and Stop act on the children too, like Unity's defaults.
+        public void Play() {
+            foreach (ParticleSystem ps in Targets(true)) ps.PlaySelf();
         }
 
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) {
-            foreach (ParticleSystem ps in Targets(withChildren)) { ps.playing = false; ps.paused = false; }
+        public void Stop() {
+            foreach (ParticleSystem ps in Targets(true)) { ps.playing = false; ps.paused = false; }
         }
 
         // Puts the system (and its children) at `t` seconds after its start or its current time, paused there.

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
 
     public struct RaycastHit {
         internal Collider hitCollider;
@@ -20,7 +20,6 @@ namespace UnityEngine {
                 return rb != null ? rb.transform : hitCollider.transform;
             }
         }
-        public Rigidbody rigidbody { get { return hitCollider == null ? null : hitCollider.attachedRigidbody; } }
     }
 
     // A collider's world shape: a core (point, segment or oriented box) grown by a radius.
@@ -50,20 +49,6 @@ namespace UnityEngine {
                 return Math.Abs(l.x) <= half.x && Math.Abs(l.y) <= half.y && Math.Abs(l.z) <= half.z;
             }
             return (p - ClosestOnCore(p)).sqrMagnitude <= r * r;
-        }
-
-        public Bounds WorldBounds() {
-            Vector3 ext;
-            Vector3 c = CoreCentre;
-            if (kind == Box) {
-                Vector3 ax = rot * new Vector3(half.x, 0f, 0f), ay = rot * new Vector3(0f, half.y, 0f), az = rot * new Vector3(0f, 0f, half.z);
-                ext = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
-            } else if (kind == Segment) {
-                Vector3 h = (b - a) * 0.5f;
-                ext = new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z));
-            } else ext = Vector3.zero;
-            ext = ext + Vector3.one * radius;
-            return new Bounds(c, ext * 2f);
         }
 
         // First contact of a sphere of radius extra moving from o along unit d (t >= 0), or false.
@@ -126,7 +111,6 @@ namespace UnityEngine {
                 return null;
             }
         }
-        public Bounds bounds { get { return WorldShape().WorldBounds(); } }
 
         internal virtual Shape WorldShape() { return BoxShape(transform, Vector3.zero, Vector3.zero); }
 
@@ -141,36 +125,30 @@ namespace UnityEngine {
     }
 
     public class BoxCollider : Collider {
-        public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
-        internal override Shape WorldShape() { return BoxShape(transform, center, size); }
+        internal override Shape WorldShape() { return BoxShape(transform, Vector3.zero, size); }
     }
 
     public class SphereCollider : Collider {
-        public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
         internal override Shape WorldShape() {
             Vector3 s = transform.lossyScale;
             float k = Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-            return new Shape { kind = Shape.Point, a = transform.TransformPoint(center), radius = Math.Abs(radius) * k };
+            return new Shape { kind = Shape.Point, a = transform.position, radius = Math.Abs(radius) * k };
         }
     }
 
+    // Along its local y axis (Unity's default direction).
     public class CapsuleCollider : Collider {
         public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
         public float height = 2f;
-        public int direction = 1;   // 0 = x, 1 = y, 2 = z
         internal override Shape WorldShape() {
             Vector3 s = transform.lossyScale;
-            float sx = Math.Abs(s.x), sy = Math.Abs(s.y), sz = Math.Abs(s.z);
-            float along = direction == 0 ? sx : direction == 2 ? sz : sy;
-            float across = direction == 0 ? Math.Max(sy, sz) : direction == 2 ? Math.Max(sx, sy) : Math.Max(sx, sz);
-            float r = Math.Abs(radius) * across;
-            float halfLine = Math.Max(0f, Math.Abs(height) * along * 0.5f - r);
-            Vector3 axis = direction == 0 ? Vector3.right : direction == 2 ? Vector3.forward : Vector3.up;
+            float r = Math.Abs(radius) * Math.Max(Math.Abs(s.x), Math.Abs(s.z));
+            float halfLine = Math.Max(0f, Math.Abs(height) * Math.Abs(s.y) * 0.5f - r);
             Vector3 c = transform.TransformPoint(center);
-            Vector3 w = transform.rotation * axis * halfLine;
+            Vector3 w = transform.rotation * Vector3.up * halfLine;
             if (halfLine <= 0f) return new Shape { kind = Shape.Point, a = c, radius = r };
             return new Shape { kind = Shape.Segment, a = c - w, b = c + w, radius = r };
         }
@@ -195,7 +173,6 @@ namespace UnityEngine {
 
         public float mass = 1f;
         public float drag = 0f;
-        public float angularDrag = 0.05f;
         public bool isKinematic;
         public bool useGravity = true;
         public float maxAngularVelocity = 7f;
@@ -216,16 +193,13 @@ namespace UnityEngine {
             linear = angular = Vector3.zero;
             forceAccel = impulseVel = torqueAccel = torqueImpulse = Vector3.zero;
         }
-        public void WakeUp() { sleeping = false; }
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode) {
             if (isKinematic) return;
             sleeping = false;
             float m = mass > 0f ? mass : 1f;
             switch (mode) {
                 case ForceMode.Force: forceAccel += force / m; break;
-                case ForceMode.Acceleration: forceAccel += force; break;
                 case ForceMode.Impulse: impulseVel += force / m; break;
                 default: impulseVel += force; break;
             }
@@ -233,7 +207,6 @@ namespace UnityEngine {
         public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force, ForceMode.Force); }
         public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.rotation * force, mode); }
 
-        public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
         public void AddTorque(Vector3 torque, ForceMode mode) {
             if (isKinematic) return;
             sleeping = false;
@@ -245,27 +218,20 @@ namespace UnityEngine {
                 Vector3 i = InertiaTensor();
                 w = r * new Vector3(l.x / i.x, l.y / i.y, l.z / i.z);
             }
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) torqueAccel += w; else torqueImpulse += w;
+            if (mode == ForceMode.Force) torqueAccel += w; else torqueImpulse += w;
         }
-        public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque, ForceMode.Force); }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.rotation * torque, mode); }
 
         // Pushes away from explosionPosition, falling off linearly to 0 at explosionRadius (0 = no falloff);
         // upwardsModifier lowers the push origin so the push also lifts.
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) {
-            AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force);
-        }
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) {
-            AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
-        }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode) {
             Vector3 pos = transform.position;
             float dist = (pos - explosionPosition).magnitude;
             if (explosionRadius > 0f && dist > explosionRadius) return;
             float falloff = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
             Vector3 dir = pos - (explosionPosition - Vector3.up * upwardsModifier);
             if (dir.sqrMagnitude < 1e-12f) dir = Vector3.up;
-            AddForce(dir.normalized * (explosionForce * falloff), mode);
+            AddForce(dir.normalized * (explosionForce * falloff), ForceMode.Force);
         }
 
         // Diagonal inertia from the collider on this object (box, sphere, capsule), else (1,1,1).
@@ -281,7 +247,7 @@ namespace UnityEngine {
                 Shape sh = cc.WorldShape();
                 float r = sh.radius, h = (sh.b - sh.a).magnitude + 2f * r;
                 float ax = 0.5f * m * r * r, perp = m / 12f * (3f * r * r + h * h);
-                i = cc.direction == 0 ? new Vector3(ax, perp, perp) : cc.direction == 2 ? new Vector3(perp, perp, ax) : new Vector3(perp, ax, perp);
+                i = new Vector3(perp, ax, perp);
             } else if (c is BoxCollider || c is MeshCollider) {
                 Vector3 e = c.WorldShape().half * 2f;
                 i = new Vector3(e.y * e.y + e.z * e.z, e.x * e.x + e.z * e.z, e.x * e.x + e.y * e.y) * (m / 12f);
@@ -299,7 +265,7 @@ namespace UnityEngine {
             if (useGravity) linear += Physics.gravity * dt;
             linear *= Mathf.Clamp01(1f - dt * drag);
             angular += torqueAccel * dt + torqueImpulse;
-            angular *= Mathf.Clamp01(1f - dt * angularDrag);
+            angular *= Mathf.Clamp01(1f - dt * 0.05f);   // Unity's default angular drag
             if (angular.magnitude > maxAngularVelocity) angular = angular.normalized * maxAngularVelocity;
             forceAccel = impulseVel = torqueAccel = torqueImpulse = Vector3.zero;
 
@@ -313,8 +279,7 @@ namespace UnityEngine {
     public static class Physics {
         public const int AllLayers = -1;
         public const int DefaultRaycastLayers = ~(1 << 2);
-        static readonly Vector3 defaultGravity = new Vector3(0f, -9.81f, 0f);
-        public static Vector3 gravity = defaultGravity;
+        internal static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         // Trigger pairs that overlapped at the last fixed step (a before b by instance id).
         static readonly HashSet<Pair> inside = new HashSet<Pair>(new PairComparer());
@@ -325,10 +290,7 @@ namespace UnityEngine {
         }
         internal static void Touch() { }
 
-        static void Reset() {
-            inside.Clear();
-            gravity = defaultGravity;
-        }
+        static void Reset() { inside.Clear(); }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
             return Cast(origin, 0f, direction, out hitInfo, maxDistance, layerMask);

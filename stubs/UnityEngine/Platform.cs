@@ -5,12 +5,11 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine {
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
     public struct Touch {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -24,7 +23,6 @@ namespace UnityEngine {
         static readonly HashSet<string> keysHeld = new HashSet<string>();
         static readonly HashSet<int> mouseHeld = new HashSet<int>();
         static readonly HashSet<int> mouseDown = new HashSet<int>();
-        static readonly HashSet<int> mouseUp = new HashSet<int>();
         static Touch[] current = new Touch[0];
         static Vector3 mouse;
 
@@ -37,7 +35,6 @@ namespace UnityEngine {
             buttonsDown.Clear();
             buttonsUp.Clear();
             mouseDown.Clear();
-            mouseUp.Clear();
         }
 
         static void Clear() {
@@ -71,7 +68,7 @@ namespace UnityEngine {
         }
 
         public static void ReleaseMouseButton(int button) {
-            if (mouseHeld.Remove(button)) mouseUp.Add(button);
+            mouseHeld.Remove(button);
         }
 
         public static void SetMousePosition(Vector3 position) { mouse = position; }
@@ -86,7 +83,6 @@ namespace UnityEngine {
             return axes.TryGetValue(axisName, out v) ? v : 0f;
         }
 
-        public static bool GetButton(string buttonName) { return buttonsHeld.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
         public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName); }
 
@@ -175,7 +171,7 @@ namespace UnityEngine {
         public static string deviceModel { get; set; } = Environment.MachineName;
     }
 
-    public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
+    public enum CursorLockMode { None = 0, Locked = 1 }
 
     public static class Cursor {
         static Cursor() {
@@ -217,7 +213,6 @@ namespace UnityEngine {
         }
 
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
@@ -244,14 +239,6 @@ namespace UnityEngine {
             return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
 
-        public static string GetString(string key, string defaultValue = "") {
-            object v;
-            return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 }

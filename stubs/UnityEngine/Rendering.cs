@@ -3,11 +3,11 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
-    public enum LightRenderMode { Auto = 0, ForcePixel = 1, ForceVertex = 2 }
+    // Unity's numbering; only the values the game uses or starts from.
+    public enum LightRenderMode { Auto = 0, ForceVertex = 2 }
     public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
     public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
-    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 
     public class Camera : Behaviour {
         const float nearClip = 0.3f;
@@ -43,10 +43,7 @@ namespace UnityEngine {
     }
 
     public class Light : Behaviour {
-        public LightType type = LightType.Point;
-        public float intensity = 1f;
         public float range = 10f;
-        public Color color = Color.white;
         public LightRenderMode renderMode = LightRenderMode.Auto;
         public LightShadows shadows = LightShadows.None;
     }
@@ -93,11 +90,6 @@ namespace UnityEngine {
             textures = new Dictionary<string, Texture>(source.textures);
             offsets = new Dictionary<string, Vector2>(source.offsets);
             scales = new Dictionary<string, Vector2>(source.scales);
-        }
-
-        public Color color {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
         }
 
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
@@ -173,17 +165,7 @@ namespace UnityEngine {
     public class LineRenderer : Renderer {
         Vector3[] positions = new Vector3[0];
 
-        public Color startColor = Color.white;
-        public Color endColor = Color.white;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-
-        public int positionCount {
-            get { return positions.Length; }
-            set { Array.Resize(ref positions, Math.Max(0, value)); }
-        }
-
-        public void SetVertexCount(int count) { positionCount = count; }
+        public void SetVertexCount(int count) { Array.Resize(ref positions, Math.Max(0, count)); }
 
         public void SetPosition(int index, Vector3 position) {
             // Like Unity: an index past the count is reported and ignored.
@@ -191,13 +173,9 @@ namespace UnityEngine {
             positions[index] = position;
         }
 
-        public Vector3 GetPosition(int index) {
-            if (index < 0 || index >= positions.Length) { Console.Error.WriteLine("LineRenderer.GetPosition index out of bounds!"); return Vector3.zero; }
-            return positions[index];
-        }
-
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        // Colours and widths only matter for drawing, and nothing is drawn.
+        public void SetColors(Color start, Color end) { }
+        public void SetWidth(float start, float end) { }
     }
 
     public class Mesh : Object {
@@ -263,41 +241,10 @@ namespace UnityEngine {
     }
 
     public class MeshFilter : Component {
-        Mesh owned;
-
         public Mesh sharedMesh;
-
-        // This filter's own mesh: made on first get (a copy of the shared one, or a new empty mesh).
-        public Mesh mesh {
-            get {
-                if (owned == null || !ReferenceEquals(owned, sharedMesh)) {
-                    Mesh m = new Mesh();
-                    if (sharedMesh != null) {
-                        m.name = sharedMesh.name + " Instance";
-                        m.vertices = sharedMesh.vertices;
-                        m.normals = sharedMesh.normals;
-                        m.uv = sharedMesh.uv;
-                        m.colors = sharedMesh.colors;
-                        m.triangles = sharedMesh.triangles;
-                    }
-                    owned = m;
-                    sharedMesh = m;
-                }
-                return owned;
-            }
-            set {
-                sharedMesh = value;
-                owned = value;
-            }
-        }
-
-        protected internal override void OnCloned(Component original) {
-            base.OnCloned(original);
-            owned = null;
-        }
     }
 
     namespace Rendering {
-        public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+        public enum ShadowCastingMode { Off = 0, On = 1 }
     }
 }

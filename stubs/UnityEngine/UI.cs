@@ -55,28 +55,12 @@ namespace UnityEngine.UI {
     }
 
     public class Slider : Selectable {
-        float m_MinValue = 0f;
-        float m_MaxValue = 1f;
-        float m_Value = 0f;
+        float m_Value;
 
-        public float minValue {
-            get { return m_MinValue; }
-            set { m_MinValue = value; m_Value = Clamp(m_Value); }
-        }
-        public float maxValue {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; m_Value = Clamp(m_Value); }
-        }
-        // Kept within minValue..maxValue.
+        // Kept within Unity's default range, 0..1.
         public float value {
             get { return m_Value; }
-            set { m_Value = Clamp(value); }
-        }
-
-        float Clamp(float v) {
-            if (v < m_MinValue) return m_MinValue;
-            if (v > m_MaxValue) return m_MaxValue;
-            return v;
+            set { m_Value = Mathf.Clamp01(value); }
         }
     }
 

@@ -2,26 +2,15 @@
 using System.Collections.Generic;
 
 namespace UnityEngine.Analytics {
-    public enum Gender {
-        Male, Female, Unknown
-    }
-
-    public enum AnalyticsResult {
-        Ok
-    }
+    // Unity's numbering; only the value the game sends.
+    public enum Gender { Female = 1 }
 
     // The analytics service: accepts the game's calls and sends nothing anywhere.
     public static class Analytics {
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
-            return AnalyticsResult.Ok;
-        }
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) { }
 
-        public static AnalyticsResult SetUserGender(Gender gender) {
-            return AnalyticsResult.Ok;
-        }
+        public static void SetUserGender(Gender gender) { }
 
-        public static AnalyticsResult SetUserBirthYear(int birthYear) {
-            return AnalyticsResult.Ok;
-        }
+        public static void SetUserBirthYear(int birthYear) { }
     }
 }

@@ -5,20 +5,14 @@ namespace UnityEngine {
         public int sortingOrder { get; set; }
     }
 
-    // Group-wide alpha and input switches for the UI under it; values are kept as set.
+    // Group-wide alpha and input switch for the UI under it; values are kept as set.
     public class CanvasGroup : Behaviour {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
-    public enum TextAnchor {
-        UpperLeft, UpperCenter, UpperRight,
-        MiddleLeft, MiddleCenter, MiddleRight,
-        LowerLeft, LowerCenter, LowerRight
-    }
+    // Unity's numbering; only the anchors the game uses.
+    public enum TextAnchor { UpperLeft = 0, MiddleCenter = 4 }
 
-    public enum FontStyle {
-        Normal, Bold, Italic, BoldAndItalic
-    }
+    public enum FontStyle { Normal = 0 }
 }

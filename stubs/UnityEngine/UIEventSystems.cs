@@ -46,14 +46,8 @@ namespace UnityEngine.EventSystems {
         }
     }
 
-    public class BaseEventData {
-        public BaseEventData(EventSystem eventSystem) {
-        }
-    }
-
-    public class PointerEventData : BaseEventData {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) {
-        }
+    // Carries nothing: the game's handlers do not read it.
+    public class PointerEventData {
     }
 
     public interface IEventSystemHandler {

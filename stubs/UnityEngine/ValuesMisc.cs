@@ -20,54 +20,36 @@ namespace UnityEngine {
 
     // Axis-aligned box: centre and full size.
     public struct Bounds {
-        Vector3 m_Center;
-        Vector3 m_Extents;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 
-        public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
-
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-        public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-        public Vector3 min { get { return m_Center - m_Extents; } }
-        public Vector3 max { get { return m_Center + m_Extents; } }
+        public Vector3 center { get; }
+        public Vector3 size { get; }
     }
 
     public struct Ray {
-        Vector3 m_Origin;
-        Vector3 m_Direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
-        public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
-
-        public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-        public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
     }
 
     public struct LayerMask {
         int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
 
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
     }
 
     public struct Keyframe {
-        float m_Time;
-        float m_Value;
-        float m_InTangent;
-        float m_OutTangent;
-
-        public Keyframe(float time, float value) { m_Time = time; m_Value = value; m_InTangent = 0f; m_OutTangent = 0f; }
+        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
         public Keyframe(float time, float value, float inTangent, float outTangent) {
-            m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent;
+            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
         }
 
-        public float time { get { return m_Time; } set { m_Time = value; } }
-        public float value { get { return m_Value; } set { m_Value = value; } }
-        public float inTangent { get { return m_InTangent; } set { m_InTangent = value; } }
-        public float outTangent { get { return m_OutTangent; } set { m_OutTangent = value; } }
+        public float time { get; }
+        public float value { get; }
+        public float inTangent { get; }
+        public float outTangent { get; }
     }
 
     // Keys sorted by time; Evaluate is Hermite between neighbouring keys with their tangents
@@ -76,17 +58,10 @@ namespace UnityEngine {
     public class AnimationCurve {
         Keyframe[] m_Keys;
 
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public Keyframe[] keys {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set {
-                m_Keys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-                Array.Sort(m_Keys, (p, q) => p.time.CompareTo(q.time));
-            }
+        public AnimationCurve(params Keyframe[] keys) {
+            m_Keys = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();
+            Array.Sort(m_Keys, (p, q) => p.time.CompareTo(q.time));
         }
-
-        public int length { get { return m_Keys.Length; } }
 
         public float Evaluate(float time) {
             int n = m_Keys.Length;

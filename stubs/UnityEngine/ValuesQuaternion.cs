@@ -160,8 +160,6 @@ namespace UnityEngine {
                 a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
         static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
             a = Normalized(a);
             b = Normalized(b);
