@@ -262,15 +262,21 @@ public class PlayerTests : EngineTest {
 
 	// ---- J4 footsteps ----
 
-	[Fact]
-	public void J4_WalkingStepsOnMetalAndJumpAndLandingSound() {
-		Floor(0f, 100f);
-		var c = Body(0f, false);
+	/// The player's sounds with metal and carpet step clips, following the body and its head bob.
+	static PlayerSounds Sounds(RigidbodyFirstPersonController c) {
 		var s = Add<PlayerSounds>("Sounds");
 		s.controller = c;
 		s.head = c.cam.GetComponent<HeadBob>();
 		s.audio_Steps = Clips("metal");
 		s.audio_StepsCarpet = Clips("carpet");
+		return s;
+	}
+
+	[Fact]
+	public void J4_WalkingStepsOnMetalAndJumpAndLandingSound() {
+		Floor(0f, 100f);
+		var c = Body(0f, false);
+		var s = Sounds(c);
 		s.audio_Jumps = Clips("jump");
 		s.audio_LandDeffault = Clips("land");
 		s.audio_LandMetal = Clips("landMetal");
@@ -302,11 +308,7 @@ public class PlayerTests : EngineTest {
 	public void Steps_OnObstaclesPickCarpetClips() {
 		Floor(0f, 100f, "Obstacles");
 		var c = Body(0f, false);
-		var s = Add<PlayerSounds>("Sounds");
-		s.controller = c;
-		s.head = c.cam.GetComponent<HeadBob>();
-		s.audio_Steps = Clips("metal");
-		s.audio_StepsCarpet = Clips("carpet");
+		var s = Sounds(c);
 		Activate(Fill(s));
 		Input.SetAxis("Vertical", 1f);
 		Engine.RunSeconds(1f);
