@@ -78,7 +78,7 @@ public class SequentiallyEmitting : MonoBehaviour {
 
             // play current effect
             if(effects[counter].isLooped)
-                effects[counter].effect.SendMessage("emitLoop", SendMessageOptions.DontRequireReceiver);
+                effects[counter].effect.SendMessage("emitLoop", false, SendMessageOptions.DontRequireReceiver);
             else
                 effects[counter].effect.SendMessage("emitOneTime", SendMessageOptions.DontRequireReceiver);
             counter++;

@@ -323,7 +323,7 @@ public class EffectTests : EngineTest {
 		var seq = Add<SequentiallyEmitting>("sequence");
 		seq.effects = new[] {
 			new SequentiallyEmitting.EffectProperties { effect = a.transform, waitTime = 0.5f },
-			new SequentiallyEmitting.EffectProperties { effect = b.transform, waitTime = 1f },
+			new SequentiallyEmitting.EffectProperties { effect = b.transform, waitTime = 1f, isLooped = true },
 		};
 		Activate(seq);
 		Engine.RunFrames(1);

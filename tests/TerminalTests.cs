@@ -132,7 +132,7 @@ public class TerminalTests : EngineTest {
 		Assert.Equal(1, Calls(k.onDoorOpen.gameObject));
 		Assert.Equal(T(textKey), k.lockedText.text);
 
-		k.SendMessage(message, 0);
+		k.SendMessage(message, (object)0);
 		Assert.Equal(T("ui_closed"), k.lockedText.text);
 		k.fcOpenDoor();
 		Assert.Equal(2, Calls(k.onDoorOpen.gameObject));
@@ -151,7 +151,7 @@ public class TerminalTests : EngineTest {
 		Engine.RunSeconds(1.2f);
 		Assert.Equal(2f, DoorSpeed(k));
 
-		k.SendMessage("fcCrazyDoors", 0);
+		k.SendMessage("fcCrazyDoors", (object)0);
 		Assert.Equal(T("ui_closed"), k.lockedText.text);
 		Engine.RunSeconds(5f);
 		Assert.Equal(2, Calls(k.onDoorClose.gameObject));

@@ -196,9 +196,12 @@ namespace UnityEngine {
 			MethodInfo m = FindMethod(mb.GetType(), name, value);
 			if (m == null) return false;
 			ParameterInfo[] ps = m.GetParameters();
-			object arg = ps.Length == 0 ? null : value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null);
+			if (ps.Length == 1 && value == null) {
+				Debug.LogError("Failed to call function " + name + " of class " + mb.GetType().Name + ". Calling function " + name + " with no parameters but the function requires 1.");
+				return true;
+			}
 			try {
-				object result = m.Invoke(mb, ps.Length == 0 ? null : new[] { arg });
+				object result = m.Invoke(mb, ps.Length == 0 ? null : new[] { value });
 				if (result is IEnumerator routine) StartRoutine(mb, routine, name);
 			} catch (Exception e) { Report(e); }
 			return true;
