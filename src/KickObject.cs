@@ -37,7 +37,7 @@ public class KickObject : MonoBehaviour {
 	public PlayAudio OnKickExitAudio;
 	
 	public void kickIt(){
-		if (isKicking){ // if is kicking return and do nothing
+		if (isKicking || currKickCount >= maxKickCount){ // if is kicking or every kick is used return and do nothing
 			return;
 		}
 		// A kick with neither flag set neither counts nor fires any event.
@@ -111,7 +111,7 @@ public class KickObject : MonoBehaviour {
 				float posT = kickPosByCurve.Evaluate(kickTimer);
 				kickObject.transform.position = Vector3.Lerp(currStartKickPos, currEndKickPos, posT);
 			}
-			if (kickTimer >= 1 || (reverseMovement && kickTimer <= 0)){ // if kick is done than
+			if ((!reverseMovement && kickTimer >= 1) || (reverseMovement && kickTimer <= 0)){ // if kick is done than
 				kickEnd();
 			}
 		}

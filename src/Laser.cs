@@ -61,6 +61,8 @@ public Custom_LineRenderer c_line;
 		laserStartEffect.stopEmit();
 		laserEndEffectWeld.stopEmit();
 		laserEndEffectEnergy.stopEmit();
+		applyDamage(null);
+		setEnergyOnOff(null);
 		c_line.SetVertexCount(0);
 		lPoint = new LaserPoint[1];
 
@@ -316,9 +318,17 @@ public Custom_LineRenderer c_line;
 			
 			if(isEndEffect)
 				laserEndEffectEnergy.emitLoop(false);
+			
+			energyOnOF.SendMessage("energyOn", SendMessageOptions.DontRequireReceiver);
+			
+			if(energyForDevice != null && energyForDevice != energyOnOF)
+				energyForDevice.SendMessage("energyOff", SendMessageOptions.DontRequireReceiver);
 		}
 		else {
 			laserEndEffectEnergy.stopEmit();
+			
+			if(energyForDevice)
+				energyForDevice.SendMessage("energyOff", SendMessageOptions.DontRequireReceiver);
 		}
 		
 		energyForDevice = energyOnOF;

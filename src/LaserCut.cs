@@ -203,7 +203,7 @@ public class LaserCut : MonoBehaviour {
 			rootX.localRotation = Quaternion.Lerp(rootX.localRotation, Quaternion.Euler(laserRotationX), Time.fixedDeltaTime);
 			rootY.localRotation = Quaternion.Lerp(rootY.localRotation, Quaternion.Euler(laserRotationY), Time.fixedDeltaTime);
 			
-			float minDot = 1.0f;
+			float minDot = 0.999999f;
 			if(Mathf.Abs(Quaternion.Dot(rootX.localRotation, Quaternion.Euler(laserRotationX))) >= minDot && Mathf.Abs(Quaternion.Dot(rootY.localRotation, Quaternion.Euler(laserRotationY))) >= minDot) {
 				startLaserCut();
 			}

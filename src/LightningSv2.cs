@@ -64,7 +64,9 @@ public class LightningSv2 : MonoBehaviour {
 				emitBum();
 			}
 			fcDetectCollision(targetPointPosition);
-		}else
+		}else if(isLooped)
+			animationTime +=Time.deltaTime*animationSpeed;
+		else
 			return;
 		if(animationTime>lifeTime){
 			isAlive=false;
@@ -77,8 +79,8 @@ public class LightningSv2 : MonoBehaviour {
 			}
 		}
 		
-		// Runs in the same frame the bolt expires; later frames return early since isAlive is
-		// false.
+		// Runs in the same frame the bolt expires; later frames return early, or find isLight
+		// cleared while a looped bolt waits to restart.
 		if(isLight&&animationTime>lifeTime){
 			isLight=false;
 			if(m_lightFar)

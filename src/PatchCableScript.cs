@@ -436,7 +436,6 @@ public class PatchCableScript : MonoBehaviour {
 				posBPlugged ();
 				posCableHanging();
 				UpdateMesh ();
-				callSetAndCreatMesh();
 				if (itemRoot) {
 					itemRoot.SetActive (false);
 				}

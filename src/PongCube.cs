@@ -3,6 +3,7 @@ using UnityEngine;
 public class PongCube : MonoBehaviour {
 	public Transform explosion;
 	public int score = 50;
+	int baseScore;
 	ParticleSystem effect;
 	AudioSource audioEffect;
 	PongCubesManager pongCM;
@@ -15,6 +16,7 @@ public class PongCube : MonoBehaviour {
 	/// Each cube spawns its explosion once here and replays it on every hit.
 	/// </summary>
 	void Awake () {
+		baseScore = score;
 		m_renderer = gameObject.GetComponent<Renderer>();
 		c_box = gameObject.GetComponent<BoxCollider>();
 		Transform tempSpawn = Instantiate(explosion, transform.position, transform.rotation) as Transform;
@@ -40,7 +42,7 @@ public class PongCube : MonoBehaviour {
 		m_renderer.enabled = true;
 		c_box.enabled = true;
 		levelID = Random.Range(0,pongCM.matsColor.Length);
-		score += levelID*5;
+		score = baseScore + levelID*5;
 		setNewMaterial();
 	}
 	

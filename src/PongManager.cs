@@ -57,6 +57,7 @@ public class PongManager : MonoBehaviour {
 			return;
 		}
 		score = 0;
+		scoreText.text = ltLoad.ltl.fcGT("score");
 		prepareGame();
 		isPlaying = true;
 		starGameButton.SetActive(false);

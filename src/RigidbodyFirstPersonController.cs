@@ -340,7 +340,8 @@ public class RigidbodyFirstPersonController : MonoBehaviour
 		} else if(m_RigidBody.velocity.magnitude < 3.30f) {
 			startRunningTime = -1;
 		}
-		airControlValue = Mathf.Lerp(1.0f,1.2f, Time.time - startRunningTime);
+		if(startRunningTime != -1)
+			airControlValue = Mathf.Lerp(1.0f,1.2f, Time.time - startRunningTime);
 		
 		if (input == Vector2.zero) return;
 		if (input.x > 0 || input.x < 0)

@@ -18,6 +18,7 @@ public class SplineBuilder{
 	}
 
 	public void calculateTotalDistance(){
+		totalDist = 0;
 		for(int i=0; i<pts.Length; i++){
 			if (isLooped && i > pts.Length-3){
 				continue;

@@ -52,7 +52,7 @@ public class TouchChecker : MonoBehaviour
 					}
 				}
 			}
-			else if(Input.GetTouch(t).phase == TouchPhase.Ended) 
+			else if(Input.GetTouch(t).phase == TouchPhase.Ended || Input.GetTouch(t).phase == TouchPhase.Canceled) 
 			{
 				for(int r=0; r<pady.Length;r++)
 				{

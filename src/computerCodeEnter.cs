@@ -863,6 +863,7 @@ public class computerCodeEnter : MonoBehaviour {
 		}else{
 			doorAnimationSpeed = 1.0f;
 			doorState = 4;
+			outOfService = _index;
 			lockedText.text = uiClosed;
 			if(lockedText2!=null){
 				lockedText2.text = uiClosed;

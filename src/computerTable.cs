@@ -97,8 +97,9 @@ public class computerTable : MonoBehaviour {
 		
 		// Seconds are truncated by rebuilding the value from its parts; the fixed offset below is
 		// then applied, and the clock wraps past midnight because only the time of day is shown.
-		earthTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day,
-			DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+		DateTime now = DateTime.Now;
+		earthTime = new DateTime(now.Year, now.Month, now.Day,
+			now.Hour, now.Minute, now.Second);
 
 		// The Earth clock runs 18:25:17 ahead of local time, e.g. local 10:00:00 shows 04:25:17.
 		earthTime = earthTime.AddHours(18);
@@ -685,6 +686,7 @@ public class storyText : MonoBehaviour {
 		// With nothing ever shown, the screen stays cleared and no page is opened on load.
 		if (isDone == 1){ 
 			menuIndex = PlayerPrefs.GetInt(Application.loadedLevelName+idX+idY+_point+"menuIndex", 0);
+			logBookTextId = PlayerPrefs.GetString(Application.loadedLevelName+idX+idY+_point+"isDoneStoryID", logBookTextId);
 			fcSelectMenuPage(menuIndex);
 		}
 	}

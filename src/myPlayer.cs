@@ -42,7 +42,7 @@ public class myPlayer : MonoBehaviour
 
 	void Update ()
 	{
-		if(health < originalHealth) {
+		if(health < originalHealth && playerDead == 0) {
 			// MoveTowards never overshoots the ceiling. At rate 1 and 0.02 s frames health gains
 			// 0.02 per frame, 1 per second.
 			health = Mathf.MoveTowards(health, originalHealth, healthRecoveryRate*Time.deltaTime);

@@ -178,7 +178,7 @@ public class qualitySettings : MonoBehaviour
 		
 		foreach(Light lightX in sceneLights) 
 		{
-			// Level 0 disables every light; levels 1 and 2 both force vertex lighting.
+			// Level 0 disables every light; level 1 forces vertex lighting and level 2 pixel lighting.
 			if (lightingQuality == 0)
 			{
 				lightX.enabled = false;				
@@ -193,7 +193,7 @@ public class qualitySettings : MonoBehaviour
 					
 				if (lightingQuality == 2)
 				{
-					lightX.renderMode = LightRenderMode.ForceVertex;									
+					lightX.renderMode = LightRenderMode.ForcePixel;									
 				}
 				
 				

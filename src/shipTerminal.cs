@@ -79,8 +79,9 @@ public class shipTerminal : MonoBehaviour {
 		localTimeText.text = localTimeTextTemp+System.DateTime.Now.ToString("HH:mm:ss");
 		//earth time
 		//add 18h 25 m 17s
-		earthTime = new System.DateTime(System.DateTime.Now.Year,System.DateTime.Now.Month,System.DateTime.Now.Day,
-		                                System.DateTime.Now.Hour,System.DateTime.Now.Minute,System.DateTime.Now.Second);
+		System.DateTime now = System.DateTime.Now;
+		earthTime = new System.DateTime(now.Year,now.Month,now.Day,
+		                                now.Hour,now.Minute,now.Second);
 		earthTime = earthTime.AddHours(18);
 		earthTime = earthTime.AddMinutes(25);
 		earthTime = earthTime.AddSeconds(17);

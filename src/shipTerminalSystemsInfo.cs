@@ -188,6 +188,8 @@ public class shipTerminalSystemsInfo : MonoBehaviour {
 		warningText.text = ltLoad.ltl.fcGT("ui_syswor");
 		warningText.color = Color.white;
 		systemErrorInfo.text = "";
+		warningInfoText.text = ltLoad.ltl.fcGT("ui_co2_ok");
+		highCO2.color = originalCO2Color;
 
 	}
 

@@ -168,7 +168,7 @@ public class CutsceneTests : EngineTest {
 		Assert.Equal(quality.ambientColor, RenderSettings.ambientLight);
 		foreach (Light l in new[] { lamp, storedLamp }) {
 			Assert.True(l.enabled);
-			Assert.Equal(LightRenderMode.ForceVertex, l.renderMode);
+			Assert.Equal(LightRenderMode.ForcePixel, l.renderMode);
 			Assert.Equal(LightShadows.Soft, l.shadows);
 		}
 		Assert.Equal(quality.myStandardShader, color.sharedMaterial.shader);

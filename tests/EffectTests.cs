@@ -186,7 +186,7 @@ public class EffectTests : EngineTest {
 		s.cut.prepareLaser();
 		Engine.RunSeconds(1);
 		Assert.False(s.cut.laser.isRaycasting);	// still aiming
-		Engine.RunSeconds(5.8f);
+		Engine.RunSeconds(4.5f);
 		Assert.True(s.cut.laser.isRaycasting);
 		Assert.InRange(MeshVertices(s.cut.line2D), 4, 20);	// part of the circle
 

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine {
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
     public struct Touch {
         public int fingerId { get; set; }
@@ -237,6 +237,11 @@ namespace UnityEngine {
         public static float GetFloat(string key, float defaultValue = 0f) {
             object v;
             return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
+        }
+
+        public static string GetString(string key, string defaultValue = "") {
+            object v;
+            return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
 
         public static void DeleteAll() { values.Clear(); }

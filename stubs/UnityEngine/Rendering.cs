@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     // Unity's numbering; only the values the game uses or starts from.
-    public enum LightRenderMode { Auto = 0, ForceVertex = 2 }
+    public enum LightRenderMode { Auto = 0, ForcePixel = 1, ForceVertex = 2 }
     public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
     public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
