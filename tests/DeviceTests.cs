@@ -147,11 +147,13 @@ public class DeviceTests : EngineTest {
 	[Fact]
 	public void Pong_StartIsIgnoredWhilePlaying_AndANewGameResetsScoreCubesAndBall() {
 		PongManager pm = Pong(50, 70);
+		Material m = pm.cubes.matsColor[0];
+		pm.cubes.matsColor = new[] { m, m, m, m, m };   // bonus 0-20 by colour
 		Vector3 start = pm.ball.transform.position;
 		pm.startGame();
 		Engine.RunSeconds(0.5f);
 		pm.startGame();
-		Assert.Equal(50, pm.score);
+		Assert.InRange(pm.score, 50, 70);
 		Press(new Vector3(-2.5f, 1f, -1.05f));
 		Engine.RunSeconds(1f);
 		Assert.False(pm.isPlaying);
@@ -161,7 +163,7 @@ public class DeviceTests : EngineTest {
 		Assert.True(pm.ball.gameObject.activeSelf);
 		Assert.True(pm.cubes.cubes[0].GetComponent<Renderer>().enabled && pm.cubes.cubes[0].GetComponent<BoxCollider>().enabled);
 		Engine.RunSeconds(0.3f);
-		Assert.Equal(50, pm.score);
+		Assert.InRange(pm.score, 50, 70);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -318,6 +320,22 @@ public class DeviceTests : EngineTest {
 	}
 
 	[Fact]
+	public void Rack_CableWithOnlyItsOutEndPlugged_LoadsHangingAsItWasDrawn() {
+		RackScript rack = Rack(Rec(), Rec());
+		objectToPick item = Item("object_patch_cable", 5f);
+		PatchCableScript cable = item.GetComponent<PatchCableScript>();
+		cable.desiredRack = rack;
+		Pick(item);
+		rack.sockets[1].plugUnplug();
+		Bounds drawn = cable.m_Mesh.bounds;
+		cable.fcSaveGame("1");
+		cable.SendMessage("fcLoadGame", "1");
+		Assert.True(cable.isPluggedB && !cable.isPluggedA);
+		Assert.Equal(drawn, cable.m_Mesh.bounds);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void Rack_RefusesAnEmptyHandAndAnObjectThatIsNotThePatchCable() {
 		Receiver enter = Rec(), exit = Rec();
 		RackScript rack = Rack(enter, exit);
@@ -437,6 +455,11 @@ public class DeviceTests : EngineTest {
 		Assert.Equal(4f, k.kickObject.position.x, 3);
 		Assert.False(k.kickBtn.gameObject.activeSelf);
 		Assert.Equal(1, done.count);
+		k.SendMessage("fcExucuteFunctions");   // no step left: ignored
+		k.setCurrKickCountZero();
+		k.SendMessage("fcExucuteFunctions");   // reversed since done: step 1 back to the start
+		Engine.RunSeconds(0.2f);
+		Assert.Equal(0f, k.kickObject.position.x, 3);
 		Assert.Empty(Engine.errors);
 	}
 

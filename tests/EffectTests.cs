@@ -124,6 +124,7 @@ public class EffectTests : EngineTest {
 		foreach (var kv in hit) Assert.Equal(kv.Key == damaged, kv.Value.log.Contains("on"));
 		Assert.Equal(energy, On(laser.laserEndEffectEnergy));
 		Assert.Equal(!energy, On(laser.laserEndEffectWeld));
+		Assert.Equal(energy, hit["wall"].log.Contains("energy on"));
 		NoErrors();
 	}
 
@@ -281,6 +282,18 @@ public class EffectTests : EngineTest {
 
 		Engine.RunSeconds(0.5f);
 		Assert.Empty(spawn.GetComponentsInChildren<LightningSv2>());	// the bolts are over
+		NoErrors();
+	}
+
+	[Fact]
+	public void LoopedBoltStrikesAgainAfterItsDelay() {
+		var bolt = Bolt("bolt").GetComponent<LightningSv2>();
+		bolt.deactivateOnEnd = false;
+		bolt.playerOnAwake = true;
+		Engine.RunSeconds(0.5f);
+		Assert.True(bolt.animationTime > bolt.lifeTime);	// over, waiting its 1 s delay
+		Engine.RunSeconds(1f);
+		Assert.True(bolt.animationTime < bolt.lifeTime);	// struck again
 		NoErrors();
 	}
 

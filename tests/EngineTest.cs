@@ -35,7 +35,7 @@ public abstract class EngineTest : IDisposable {
 	}
 
 	/// Stands for a scene object the game notifies: counts "fcExucuteFunctions" (logged "exec"), logs
-	/// damageOn/damageOff, sums the damage it is dealt and keeps the button it is told to select.
+	/// damageOn/damageOff and energyOn/energyOff, sums the damage it is dealt and keeps the button it is told to select.
 	public class Receiver : MonoBehaviour {
 		public int count;
 		public float damage;
@@ -45,6 +45,8 @@ public abstract class EngineTest : IDisposable {
 		void fcStartPlayerDamageOnce(float d) { damage += d; }
 		void damageOn() { log.Add("on"); }
 		void damageOff() { log.Add("off"); }
+		void energyOn() { log.Add("energy on"); }
+		void energyOff() { log.Add("energy off"); }
 		void fcSetFirstSelectedButton(GameObject button) { selected = button; }
 	}
 

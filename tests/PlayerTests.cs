@@ -200,6 +200,8 @@ public class PlayerTests : EngineTest {
 		Assert.True(c.Grounded);
 
 		Input.SetAxis("Vertical", 1f);
+		Engine.RunFrames(1);
+		Assert.Equal(c.ForwardSpeed, c.CurrentTargetSpeed);	// walking: no run bonus
 		Engine.RunSeconds(0.5f);
 		Input.SetAxis("Vertical", 0f);
 		Assert.True(c.transform.position.z > 1f);
@@ -358,6 +360,10 @@ public class PlayerTests : EngineTest {
 		Touch((200f, TouchPhase.Ended));
 		Input.SetTouches();
 		Assert.Equal(0f, PlayerInputs.getAxis("Horizontal"));
+		Assert.Equal(-1, t.pady[0].m_Id);
+		Touch((100f, TouchPhase.Began));
+		Touch((100f, TouchPhase.Canceled));
+		Input.SetTouches();
 		Assert.Equal(-1, t.pady[0].m_Id);
 
 		Object.Destroy(t.gameObject);   // touch controls gone: the engine's axis again

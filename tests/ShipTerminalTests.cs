@@ -291,6 +291,11 @@ public class ShipTerminalTests : EngineTest {
 		Assert.Equal(T("ui_error_life_suport") + " " + T("ui_navigation") + ".", s.systemErrorInfo.text);
 		Assert.Equal(s.highCO2COlor, s.highCO2.color);
 		Assert.Equal(T("ui_navigation"), panel.panelText.text);
+		s.SendMessage("fcClearOffError");
+		Engine.RunSeconds(8.2f);
+		Assert.Equal(T("ui_syswor"), s.warningText.text);
+		Assert.Equal(T("ui_co2_ok"), s.warningInfoText.text);
+		Assert.Equal(s.originalCO2Color, s.highCO2.color);
 		Assert.Empty(Engine.errors);
 	}
 

@@ -156,6 +156,9 @@ public class TerminalTests : EngineTest {
 		Engine.RunSeconds(5f);
 		Assert.Equal(2, Calls(k.onDoorClose.gameObject));
 		Assert.False(k.openDoorAnimation.isPlaying);
+		k.fcOpenDoor();
+		Engine.RunSeconds(2.5f);
+		Assert.Equal(T("ui_opened"), k.lockedText.text);
 		NoErrors();
 	}
 
@@ -293,6 +296,12 @@ public class TerminalTests : EngineTest {
 		s.fcSelectMenuPage(2);
 		Assert.Equal(T("ui_data_recovered"), s.storyTextLong.text);
 		Assert.Equal("", s.baseInfoErrorText.text);
+
+		s.fcSetStoryText("ui_data_recovered");
+		s.SendMessage("fcSaveGame", "1");
+		s.logBookTextId = "ui_error_system_damage_protocols";	// a new scene starts with the inspector's id
+		s.SendMessage("fcLoadGame", "1");
+		Assert.Equal(T("ui_data_recovered"), s.storyTextLong.text);
 		NoErrors();
 	}
 
