@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// Fades, the intro, graphics quality, rotating signs, the cryo chamber cutscenes and splines (J45-J51).
+/// Fades, the intro, graphics quality, rotating signs, the cryo chamber cutscenes and splines.
 public class CutsceneTests : EngineTest {
 	public class Effect : MonoBehaviour {
 	}
@@ -11,7 +11,7 @@ public class CutsceneTests : EngineTest {
 		Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
 	}
 
-	// ---- J45, J46: fades ----
+	// ---- fades ----
 
 	CanvasGroup group;
 	Image image;
@@ -108,7 +108,7 @@ public class CutsceneTests : EngineTest {
 		NoErrors();
 	}
 
-	// ---- J47: graphics quality ----
+	// ---- graphics quality ----
 
 	qualitySettings quality;
 	Light lamp, storedLamp;
@@ -228,7 +228,7 @@ public class CutsceneTests : EngineTest {
 		Assert.Equal(lighting > 0 ? LightShadows.Hard : LightShadows.None, lamp.shadows);
 	}
 
-	// ---- J48: rotate object ----
+	// ---- rotate object ----
 
 	[Fact]
 	public void J48_RotateObject_FacesTheCameraPlusItsOffset() {
@@ -247,7 +247,7 @@ public class CutsceneTests : EngineTest {
 		NoErrors();
 	}
 
-	// ---- J51: spline ----
+	// ---- spline ----
 
 	[Fact]
 	public void J51_Spline_PassesThroughItsControlPoints() {
@@ -261,7 +261,7 @@ public class CutsceneTests : EngineTest {
 		Assert.Equal(19f, spline.getTotalDistanc(), 3);
 	}
 
-	// ---- J49, J50: the cryo chamber ----
+	// ---- the cryo chamber ----
 
 	Transform level, holder, cam;
 	RigidbodyFirstPersonController body;

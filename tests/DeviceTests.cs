@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// Mini-games and devices (J29-J36): pong, basketball hoop, patch cable rack, generator, elevator, kick, torque, object switch.
+/// Mini-games and devices: pong, basketball hoop, patch cable rack, generator, elevator, kick, torque, object switch.
 public class DeviceTests : EngineTest {
 	static BoxCollider Box(GameObject go, Vector3 size, int layer = 8) {
 		go.layer = layer;

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// J37-J44: laser, laser cut, lightning, particle effects, blast wave, earthquake and hyperspace.
+/// The laser, laser cut, lightning, particle effects, blast wave, earthquake and hyperspace.
 public class EffectTests : EngineTest {
 	public EffectTests() { CameraShake.setCameraShakeImpulseValue(0); }
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// J1-J7: HUD and menus, player health, movement, footsteps, touch controls, platform and screen, save and continue.
+/// HUD and menus, player health, movement, footsteps, touch controls, platform and screen, save and continue.
 public class PlayerTests : EngineTest {
 	public PlayerTests() {
 		PlayerInputs.deleteArrays();   // a static list: touch pads of an earlier scene must not linger
@@ -54,7 +54,7 @@ public class PlayerTests : EngineTest {
 		Engine.RunFrames(1);
 	}
 
-	// ---- J1 HUD, pause and quit menu ----
+	// ---- HUD, pause and quit menu ----
 
 	[Fact]
 	public void J1_HudShowsMenuTextsPausesResumesAndQuits() {
@@ -141,7 +141,7 @@ public class PlayerTests : EngineTest {
 		Assert.Empty(Engine.errors);
 	}
 
-	// ---- J2 player health and death ----
+	// ---- player health and death ----
 
 	[Fact]
 	public void J2_DamageFlashesRegeneratesToStartAndContinuousDamageKills() {
@@ -190,7 +190,7 @@ public class PlayerTests : EngineTest {
 		Assert.Empty(Engine.errors);
 	}
 
-	// ---- J3 player movement ----
+	// ---- player movement ----
 
 	[Fact]
 	public void J3_InputsMoveTurnCrouchJumpAndFreezeTheBody() {
@@ -262,7 +262,7 @@ public class PlayerTests : EngineTest {
 		Assert.Empty(Engine.errors);
 	}
 
-	// ---- J4 footsteps ----
+	// ---- footsteps ----
 
 	/// The player's sounds with metal and carpet step clips, following the body and its head bob.
 	static PlayerSounds Sounds(RigidbodyFirstPersonController c) {
@@ -318,7 +318,7 @@ public class PlayerTests : EngineTest {
 		Assert.Contains(s.as_Step.clip, s.audio_StepsCarpet);
 	}
 
-	// ---- J5 touch controls ----
+	// ---- touch controls ----
 
 	static UITouchPad Pad(Transform parent, string name, string x, string y) {
 		var p = Add<UITouchPad>(name, parent);
@@ -387,7 +387,7 @@ public class PlayerTests : EngineTest {
 		Assert.Empty(Engine.errors);
 	}
 
-	// ---- J6 platform and screen ----
+	// ---- platform and screen ----
 
 	[Theory]
 	[InlineData(RuntimePlatform.WindowsEditor, 1, 1, 22.946f)]
@@ -417,7 +417,7 @@ public class PlayerTests : EngineTest {
 		Assert.Equal(scale, ScreenScript.UIScale, 3);
 	}
 
-	// ---- J7 save and continue ----
+	// ---- save and continue ----
 
 	static computerCodeEnter Door(Transform root) {
 		var d = Add<computerCodeEnter>("Door", root);

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// The terminal screens of the station and the ship (J16-J28).
+/// The terminal screens of the station and the ship.
 public class ShipTerminalTests : EngineTest {
 	/// T as its scene holds it (inactive until Activate): saveRoot is itself, every UI, canvas-group and
 	/// audio field and every "...Button" object gets its own child; alarms get a looping clip.

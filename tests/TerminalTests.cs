@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// J8-J15: the door keypad and the computer table terminals.
+/// The door keypad and the computer table terminals.
 public class TerminalTests : EngineTest {
 	static GameObject Rcv() { return Rec().gameObject; }
 
