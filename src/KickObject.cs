@@ -104,8 +104,8 @@ public class KickObject : MonoBehaviour {
 			}
 			// Rotation and position use separate curves and may be enabled independently.
 			if (changeRotation){
-				float posT = kickRotByCurve.Evaluate(kickTimer);
-				kickObject.transform.rotation = Quaternion.Lerp(currStartKickRot, currEndKickRot, posT);
+				float rotT = kickRotByCurve.Evaluate(kickTimer);
+				kickObject.transform.rotation = Quaternion.Lerp(currStartKickRot, currEndKickRot, rotT);
 			}
 			if (changePosition){ // and then move the object
 				float posT = kickPosByCurve.Evaluate(kickTimer);

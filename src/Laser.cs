@@ -309,8 +309,8 @@ public Custom_LineRenderer c_line;
 		damageToDevice = hit;
 	}
 	
-	private void setEnergyOnOff(Transform energyOnOF) {
-		if(energyOnOF != null) {
+	private void setEnergyOnOff(Transform hit) {
+		if(hit != null) {
 			laserEndEffectWeld.stopEmit();
 			
 			if(!isEnergy)
@@ -319,9 +319,9 @@ public Custom_LineRenderer c_line;
 			if(isEndEffect)
 				laserEndEffectEnergy.emitLoop(false);
 			
-			energyOnOF.SendMessage("energyOn", SendMessageOptions.DontRequireReceiver);
+			hit.SendMessage("energyOn", SendMessageOptions.DontRequireReceiver);
 			
-			if(energyForDevice != null && energyForDevice != energyOnOF)
+			if(energyForDevice != null && energyForDevice != hit)
 				energyForDevice.SendMessage("energyOff", SendMessageOptions.DontRequireReceiver);
 		}
 		else {
@@ -331,6 +331,6 @@ public Custom_LineRenderer c_line;
 				energyForDevice.SendMessage("energyOff", SendMessageOptions.DontRequireReceiver);
 		}
 		
-		energyForDevice = energyOnOF;
+		energyForDevice = hit;
 	}
 }

@@ -28,8 +28,8 @@ public class MathfX : MonoBehaviour {
 		//Angle between myTransform and target in the y-axis (degrees)
 		float dist = Vector3.Distance(myPosition, targetPosition);
 		if(dist==0)return 0;
-		float dz = myPosition.y - targetPosition.y;
-		float angle = Mathf.Asin(dz/dist) * 180 / Mathf.PI;
+		float dy = myPosition.y - targetPosition.y;
+		float angle = Mathf.Asin(dy/dist) * 180 / Mathf.PI;
 		return angle;
 	}
 }

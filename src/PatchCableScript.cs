@@ -192,17 +192,17 @@ public class PatchCableScript : MonoBehaviour {
 	/// Only changes state when the flag actually flips, so a repeated plug or unplug leaves the
 	/// point where it is.
 	/// </summary>
-	private void plugConnector (bool newStatus, Transform targetPoint, ref bool t_isPluggedA, bool t_isPluggedB, Transform t_pointA, Transform t_pointB) {
+	private void plugConnector (bool newStatus, Transform targetPoint, ref bool t_isPlugged, bool t_isOtherPlugged, Transform t_point, Transform t_otherPoint) {
 		print("unplug pre false "+Time.time);
 			if (newStatus) {
-				if (!t_isPluggedA) {
-					t_isPluggedA = true;
-					t_pointA.position = targetPoint.position;
+				if (!t_isPlugged) {
+					t_isPlugged = true;
+					t_point.position = targetPoint.position;
 				}
 			} else {
-				if (t_isPluggedA) {
-					t_isPluggedA = false;
-					t_pointA.position = targetPoint.position;
+				if (t_isPlugged) {
+					t_isPlugged = false;
+					t_point.position = targetPoint.position;
 				}
 			}
 	}
@@ -251,7 +251,7 @@ public class PatchCableScript : MonoBehaviour {
 		for (int j = 0; j < quality; j++) {
 			// The step angle is a quarter turn divided by cableRoundQuality; each of the four
 			// vertex writes below covers one quadrant of the ring.
-			float t_fullround = Mathf.PI/ (cableRoundQuality*2);
+			float t_stepAngle = Mathf.PI/ (cableRoundQuality*2);
 			float t_z = 0f;
 			float t_y = 1f;
 			Vector3 t_dirA = Vector3.zero;
@@ -273,8 +273,8 @@ public class PatchCableScript : MonoBehaviour {
 				}
 			}
 			for (int i = 0; i < cableRoundQuality; i++) {
-				float t_x = Mathf.Sin (t_fullround * i) * cableRadius;
-				float t_y2 = Mathf.Cos (t_fullround * i) * cableRadius;
+				float t_x = Mathf.Sin (t_stepAngle * i) * cableRadius;
+				float t_y2 = Mathf.Cos (t_stepAngle * i) * cableRadius;
 				int n = ((cableRoundQuality * 4) + 1) * j + i;
 
 				if (t_dirA.y > 0) {
@@ -295,30 +295,30 @@ public class PatchCableScript : MonoBehaviour {
 		// Two triangles for every pair of neighbouring vertices between ring j and ring j+1; the
 		// final pair after the loop joins the seam.
 		for (int j = 0; j < quality-1; j++) {
-			int u = (cableRoundQuality * 4) + 1;
-			int t_nn = j * u;
+			int t_ringSize = (cableRoundQuality * 4) + 1;
+			int t_ringStart = j * t_ringSize;
 			int i = 0;
-			for (; i < u-1; i++) {
-				l_triangles [(t_nn * 6) + i * 6 + 0] = t_nn + i;
-				l_triangles [(t_nn * 6) + i * 6 + 2] = t_nn + i + 1;
-				l_triangles [(t_nn * 6) + i * 6 + 1] = t_nn + i + u;
-				l_triangles [(t_nn * 6) + i * 6 + 3] = t_nn + i + u;
-				l_triangles [(t_nn * 6) + i * 6 + 5] = t_nn + i + 1;
-				l_triangles [(t_nn * 6) + i * 6 + 4] = t_nn + i + 1 + u;
+			for (; i < t_ringSize-1; i++) {
+				l_triangles [(t_ringStart * 6) + i * 6 + 0] = t_ringStart + i;
+				l_triangles [(t_ringStart * 6) + i * 6 + 2] = t_ringStart + i + 1;
+				l_triangles [(t_ringStart * 6) + i * 6 + 1] = t_ringStart + i + t_ringSize;
+				l_triangles [(t_ringStart * 6) + i * 6 + 3] = t_ringStart + i + t_ringSize;
+				l_triangles [(t_ringStart * 6) + i * 6 + 5] = t_ringStart + i + 1;
+				l_triangles [(t_ringStart * 6) + i * 6 + 4] = t_ringStart + i + 1 + t_ringSize;
 			}
-			l_triangles [(t_nn * 6) + i * 6 + 0] = t_nn + i;
-			l_triangles [(t_nn * 6) + i * 6 + 2] = t_nn + i + 1;
-			l_triangles [(t_nn * 6) + i * 6 + 1] = t_nn + (u-1) + u;
-			l_triangles [(t_nn * 6) + i * 6 + 3] = t_nn + i + u;
-			l_triangles [(t_nn * 6) + i * 6 + 5] = t_nn + i + 1;
-			l_triangles [(t_nn * 6) + i * 6 + 4] = t_nn + u;
+			l_triangles [(t_ringStart * 6) + i * 6 + 0] = t_ringStart + i;
+			l_triangles [(t_ringStart * 6) + i * 6 + 2] = t_ringStart + i + 1;
+			l_triangles [(t_ringStart * 6) + i * 6 + 1] = t_ringStart + (t_ringSize-1) + t_ringSize;
+			l_triangles [(t_ringStart * 6) + i * 6 + 3] = t_ringStart + i + t_ringSize;
+			l_triangles [(t_ringStart * 6) + i * 6 + 5] = t_ringStart + i + 1;
+			l_triangles [(t_ringStart * 6) + i * 6 + 4] = t_ringStart + t_ringSize;
 		}
 
 		for (int j = 0; j < quality; j++) {
-			int t_4 = (cableRoundQuality * 4) + 1;
-			int t_jq = j * t_4;
-			for (int i = 0; i < t_4; i++) {
-				l_normals [t_jq + i] = new Vector3(0f, 0f, -1f);
+			int t_ringSize = (cableRoundQuality * 4) + 1;
+			int t_ringStart = j * t_ringSize;
+			for (int i = 0; i < t_ringSize; i++) {
+				l_normals [t_ringStart + i] = new Vector3(0f, 0f, -1f);
 			}
 		}
 
@@ -326,10 +326,10 @@ public class PatchCableScript : MonoBehaviour {
 		float rndX = UnityEngine.Random.value;
 		float rndY = UnityEngine.Random.value;
 		for (int j = 0; j < quality; j++) {
-			int t_4 = (cableRoundQuality * 4) + 1;
-			int n = j * t_4;
-			for (int i = 0; i < t_4; i++) {
-				m_UVs [n + i] = new Vector3 ((float)j / (float)(quality -1) + rndX, 1f - ( (float)i / (float)(t_4 -1)) + rndY, 0f);
+			int t_ringSize = (cableRoundQuality * 4) + 1;
+			int n = j * t_ringSize;
+			for (int i = 0; i < t_ringSize; i++) {
+				m_UVs [n + i] = new Vector3 ((float)j / (float)(quality -1) + rndX, 1f - ( (float)i / (float)(t_ringSize -1)) + rndY, 0f);
 			}
 		}
 
@@ -348,11 +348,11 @@ public class PatchCableScript : MonoBehaviour {
 	/// </summary>
 	private Vector3 Interp(float t)
 	{
-		int j = 2;
+		int numSections = 2;
 
-		int n = Mathf.Min(Mathf.FloorToInt(t * j), j - 1);
+		int n = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
 
-		float u = t * j - n;
+		float u = t * numSections - n;
 
 		Vector3 a = curvePoints[n + 0];
 		Vector3 b = curvePoints[n + 1];

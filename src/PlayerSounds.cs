@@ -29,16 +29,16 @@ public class PlayerSounds : MonoBehaviour {
 		// Fades from full volume to one fifth as crouchingTime goes from 0 to 1. With
 		// stepMaxVolume 1.0, a full crouch gives 0.2.
 		as_Step.volume = Mathf.Lerp (stepMaxVolume, stepMaxVolume/5.0f, controller.crouchingTime);
-		float currStepAudible = head.motionBob.getCyclePositionY ();
+		float cyclePositionY = head.motionBob.getCyclePositionY ();
 		
         
-		if ((currStepAudible >= 1.75f  || currStepAudible <= 0.25f) && canPlayStep && controller.m_IsGrounded) {
+		if ((cyclePositionY >= 1.75f  || cyclePositionY <= 0.25f) && canPlayStep && controller.m_IsGrounded) {
 			playStep();
 			canPlayStep = false;
 		}
 		
 		
-		if(currStepAudible > 0.25f  && currStepAudible < 1.75f){
+		if(cyclePositionY > 0.25f  && cyclePositionY < 1.75f){
 			canPlayStep = true;
 		}
 		

@@ -8,12 +8,12 @@ public class ScreenScript : MonoBehaviour {
     public static int screenWidth;
     public static int screenHeight;
     public static float dpi;
-    private static float dpi2;
+    private static float defaultDpi;
     public static float dpiMultiplier;
     public static float UIScale;
 
     void Awake () {
-        dpi2 = 306f;
+        defaultDpi = 306f;
         screenWidth = Screen.width;
         screenHeight = Screen.height;
         // Force landscape so width is always the longer side.
@@ -23,7 +23,7 @@ public class ScreenScript : MonoBehaviour {
         }
         dpi = Screen.dpi;
         if(dpi == 0) {
-            dpi = dpi2;
+            dpi = defaultDpi;
         }
 
         // Height 1836 at 306 dpi gives 2, damped to 1.5. Lerp clamps, so the pull toward 1 never

@@ -45,8 +45,8 @@ public class SetObjectActive : MonoBehaviour {
 	/// <summary>
 	/// false only deactivates activeFalse and leaves activeTrue untouched.
 	/// </summary>
-	public void setObjectActive(bool setA) {
-		if(setA)
+	public void setObjectActive(bool active) {
+		if(active)
 			setActiveTrue();
 		else
 			setActiveFalse();

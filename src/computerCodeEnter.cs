@@ -153,14 +153,14 @@ public class computerCodeEnter : MonoBehaviour {
 		num9_1 = this.transform.Find ("UISide1/Canvas1/Num9");
 		num9_2 = this.transform.Find ("UISide2/Canvas2/Num9");
 
-		Vector3 temp1 = num8_1.position;
-		Vector3 temp2 = num8_2.position;
+		Vector3 num8Pos1 = num8_1.position;
+		Vector3 num8Pos2 = num8_2.position;
 
 		num8_1.position = num9_1.position;
-		num9_1.position = temp1;
+		num9_1.position = num8Pos1;
 
 		num8_2.position = num9_2.position;
-		num9_2.position = temp2;
+		num9_2.position = num8Pos2;
 	}
 
 	/// <summary>
