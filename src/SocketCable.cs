@@ -118,7 +118,7 @@ public class SocketCable : MonoBehaviour {
 	
 	public void OnBothSideEnter () {
 		setDiodColor (true);
-		if ((BothSideEnterT)) {
+		if (BothSideEnterT) {
 			StartCoroutine (OnEnterMessage());
 		}
 	}
@@ -134,7 +134,7 @@ public class SocketCable : MonoBehaviour {
 
 	public void OnBothSideExit () {
 		setDiodColor (false);
-		if ((BothSideExitT)) {
+		if (BothSideExitT) {
 			StartCoroutine (OnExitMessage());
 		}
 	}

@@ -42,7 +42,7 @@ public class TriggerColliderChild : MonoBehaviour {
                     return;
             }
             else
-                ChildTriggerEnter(topParent.transform);
+                ChildTriggerEnter(topParent);
         }
     }
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class UITouchPad : MonoBehaviour, UnityEngine.EventSystems.IPointerDownHandler, IEventSystemHandler, IPointerUpHandler
+public class UITouchPad : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
 	public enum AxisOption
 	{
@@ -133,7 +133,7 @@ public class UITouchPad : MonoBehaviour, UnityEngine.EventSystems.IPointerDownHa
 				// strength.
 				_playerControl = Vector2.Lerp(Vector2.zero, _playerControl, (Time.time-firstPressedFrame)/0.1f);
 				// update the virtual axes
-				UpdateVirtualAxes(new Vector2(_playerControl.x, _playerControl.y));
+				UpdateVirtualAxes(_playerControl);
 			}
 		}
 		

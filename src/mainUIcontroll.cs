@@ -337,8 +337,8 @@ public class mainUIcontroll : MonoBehaviour {
 		UITouchCanvas.sortingOrder = 3;
 		// A death camera is spawned at the head pose and the head is parented to it, so the head
 		// follows the death camera from then on.
-		GameObject head = Instantiate(playerDeadCamera, playerHead.transform.position, playerHead.transform.rotation) as GameObject;
-		playerHead.parent = head.transform;
+		GameObject deadCamera = Instantiate(playerDeadCamera, playerHead.position, playerHead.rotation) as GameObject;
+		playerHead.parent = deadCamera.transform;
 
 		canvasFadeGameObject.SetActive(true);
 		

@@ -132,7 +132,7 @@ public class shipTerminalCheckSystems : MonoBehaviour {
 		yield return new WaitForSeconds(6f);
 		//sound
 		errorSound.Play();	
-		systemErrorInfo.text = systemErrorInfo.text +"   <color="+"red"+">"+error+"</color>";
+		systemErrorInfo.text = systemErrorInfo.text +"   <color=red>"+error+"</color>";
 
 		yield return new WaitForSeconds(2f);
 		redirectButton.SetActive(true);
